@@ -1,0 +1,781 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+using Vectrosity;
+public partial class GameManager : MonoBehaviour
+{
+    internal sealed partial class bi : GenericGenerator<WaitForSeconds>
+    {
+        internal sealed partial class bj : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+        {
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        this.rn = this.rv.transform.position.y - 10f;
+                        this.ro = this.rv.transform.position;
+                        this.ro.y = this.rn;
+                        this.rv.transform.position = this.ro;
+                        this.rl = false;
+                        break;
+                    case 3:
+                        break;
+                    default:
+                        if (GameObject.Find("CoinFalling(Clone)"))
+                        {
+                            UnityEngine.Object.Destroy(GameObject.Find("CoinFalling(Clone)"));
+                        }
+                        this.ri = 0.3f;
+                        this.rv.targetDistance = (this.rv.rolls * this.rw.graphics.slotDimensions.y) * this.rw.graphics.globalSize;
+                        this.rj = 0;
+                        this.rk = 70;
+                        this.rv.slotsMoved = 0;
+                        this.rv.results = new System.Collections.Generic.List<Slot>();
+                        Hash moveArgs = new Hash();
+                        moveArgs.Add("amount", new Vector3(0f, 10f, 0f));
+                        moveArgs.Add("time", this.ri);
+                        moveArgs.Add("easetype", "easeOutCirc");
+                        iTween.MoveBy(this.rv.gameObject, moveArgs);
+                        return Yield(2, new WaitForSeconds(this.ri));
+                }
+                if (this.rj < this.rv.targetDistance)
+                {
+                    if ((this.rv.targetDistance - this.rj) < this.rk)
+                    {
+                        this.rk = this.rv.targetDistance - this.rj;
+                        this.rl = true;
+                        this.rp = this.rv.transform.position.y - this.rk;
+                        this.rq = this.rv.transform.position;
+                        this.rq.y = this.rp;
+                        this.rv.transform.position = this.rq;
+                        this.rj += this.rk;
+                    }
+                    else
+                    {
+                        this.rr = this.rv.transform.position.y - this.rk;
+                        this.rs = this.rv.transform.position;
+                        this.rs.y = this.rr;
+                        this.rv.transform.position = this.rs;
+                        this.rj += this.rk;
+                    }
+                    if ((this.rv.nextSlot.trans.position.y <= (this.rv.startPositionY - ((this.rw.linesAmount - 0.25f) * this.rw.graphics.slotDimensions.y * this.rw.graphics.globalSize))))
+                    {
+                        this.rt = this.rv.nextSlot.trans.localPosition.y + (this.rv.slots.Count * this.rw.graphics.slotDimensions.y);
+                        this.ru = this.rv.nextSlot.trans.localPosition;
+                        this.ru.y = this.rt;
+                        this.rv.nextSlot.trans.localPosition = this.ru;
+                        if (this.rv.nextSlotIndex > 0)
+                        {
+                            this.rv.nextSlotIndex--;
+                        }
+                        else
+                        {
+                            this.rv.nextSlotIndex = this.rv.slots.Count - 1;
+                        }
+                        this.rv.nextSlot = this.rv.slots[this.rv.nextSlotIndex];
+                    }
+                    return Yield(3, new WaitForSeconds(0.01f));
+                }
+                this.rm = this.rw.linesAmount - 1;
+                while (this.rm >= 0)
+                {
+                    if (((this.rv.nextSlotIndex - this.rm) >= 0))
+                    {
+                        this.rv.results.Add(this.rv.slots[this.rv.nextSlotIndex - this.rm]);
+                    }
+                    else
+                    {
+                        this.rv.results.Add(this.rv.slots[(this.rv.slots.Count + this.rv.nextSlotIndex) - this.rm]);
+                    }
+                    this.rm--;
+                }
+                this.rw.StartCoroutine_Auto(this.rw.StopSpin(this.rv));
+                YieldDefault(1);
+                return false;
+            }
+        }
+    }
+    [Serializable]
+    internal sealed class bk : GenericGenerator<WaitForSeconds>
+    {
+        internal Reel reel;
+        internal GameManager owner;
+        public bk(Reel reel, GameManager self_)
+        {
+            this.reel = reel;
+            this.owner = self_;
+        }
+
+        public override IEnumerator<WaitForSeconds> GetEnumerator()
+        {
+            return new bl(this.reel, this.owner);
+        }
+
+        [Serializable]
+        internal sealed class bl : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+        {
+            internal Slot scatterSlot;
+            internal IEnumerator scatterEnumerator;
+            internal int lineIndex;
+            internal Slot resultSlot;
+            internal float bounceTime;
+            internal float reelOffsetY;
+            internal Slot slot;
+            internal IEnumerator slotEnumerator;
+            internal float reelY;
+            internal Vector3 reelPosition;
+            internal float slotY;
+            internal Vector3 slotPosition;
+            internal int roundedY;
+            internal Vector3 slotLocalPosition;
+            internal int reelLocalY;
+            internal Vector3 reelLocalPosition;
+            internal Reel reel;
+            internal GameManager owner;
+            public bl(Reel reel, GameManager self_)
+            {
+                this.reel = reel;
+                this.owner = self_;
+            }
+
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        this.reelOffsetY = this.reel.gameObject.transform.localPosition.y;
+                        this.slotEnumerator = UnityRuntimeServices.GetEnumerator(this.reel.slots);
+                        while (this.slotEnumerator.MoveNext())
+                        {
+                            object obj3 = this.slotEnumerator.Current;
+                            this.slot = (Slot) RuntimeServices.Coerce(obj3, typeof(Slot));
+                            this.slotY = this.slot.trans.position.y + this.reelOffsetY;
+                            this.slotPosition = this.slot.trans.position;
+                            this.slotPosition.y = this.slotY;
+                            this.slot.trans.position = this.slotPosition;
+                            UnityRuntimeServices.Update(this.slotEnumerator, this.slot);
+                            this.roundedY = Mathf.RoundToInt(this.slot.trans.localPosition.y);
+                            this.slotLocalPosition = this.slot.trans.localPosition;
+                            this.slotLocalPosition.y = this.roundedY;
+                            this.slot.trans.localPosition = this.slotLocalPosition;
+                            UnityRuntimeServices.Update(this.slotEnumerator, this.slot);
+                        }
+                        this.reelLocalY = 0;
+                        this.reelLocalPosition = this.reel.transform.localPosition;
+                        this.reelLocalPosition.y = this.reelLocalY;
+                        this.reel.transform.localPosition = this.reelLocalPosition;
+                        this.owner.spinning--;
+                        if (this.reel.gridGlow.gameObject.active)
+                        {
+                            this.reel.gridGlow.gameObject.SetActive(false);
+                        }
+                        YieldDefault(1);
+                        return false;
+                }
+                if (this.owner.expectationSFXInstance)
+                {
+                    this.owner.expectationSFXInstance.gameObject.audio.Stop();
+                    UnityEngine.Object.Destroy(this.owner.expectationSFXInstance.gameObject);
+                    this.owner.expectationSFXInstance = null;
+                    this.scatterEnumerator = UnityRuntimeServices.GetEnumerator(this.owner.scatterSlots);
+                    while (this.scatterEnumerator.MoveNext())
+                    {
+                        object current = this.scatterEnumerator.Current;
+                        this.scatterSlot = (Slot) RuntimeServices.Coerce(current, typeof(Slot));
+                        iTween.Stop(this.scatterSlot.instance.gameObject);
+                        UnityRuntimeServices.Update(this.scatterEnumerator, this.scatterSlot);
+                    }
+                }
+                this.lineIndex = 0;
+                while (this.lineIndex < this.owner.linesAmount)
+                {
+                    this.resultSlot = this.reel.results[this.lineIndex];
+                    this.owner.globalResults.Add(this.reel.results[this.lineIndex]);
+                    if (((this.resultSlot.slotCategory == SlotCategory.Bonus) || (this.resultSlot.slotCategory == SlotCategory.Wild)))
+                    {
+                        this.owner.StartCoroutine_Auto(this.owner.HighlightSlot(this.resultSlot));
+                    }
+                    if ((this.resultSlot.slotCategory == SlotCategory.Scatter))
+                    {
+                        this.owner.scatterCount++;
+                        this.owner.scatterSlots.Add(this.resultSlot);
+                        if ((this.owner.scatterCount == 2))
+                        {
+                            this.owner.CreateExpectations(this.resultSlot);
+                        }
+                        this.owner.StartCoroutine_Auto(this.owner.HighlightSlot(this.resultSlot));
+                    }
+                    this.lineIndex++;
+                }
+                this.owner.CalculatePossibilities();
+                this.bounceTime = 0.3f;
+                this.reelY = this.reel.transform.position.y - 10f;
+                this.reelPosition = this.reel.transform.position;
+                this.reelPosition.y = this.reelY;
+                this.reel.transform.position = this.reelPosition;
+                if ((this.owner.audioConfig.slotStoppedSFX && PlayerPrefsX.GetBool("Sound")))
+                {
+                    AudioSource.PlayClipAtPoint(this.owner.audioConfig.slotStoppedSFX, Camera.main.transform.position);
+                }
+                Hash moveArgs = new Hash();
+                moveArgs.Add("amount", new Vector3(0f, 10f, 0f));
+                moveArgs.Add("time", this.bounceTime);
+                moveArgs.Add("easetype", "easeOutCirc");
+                iTween.MoveBy(this.reel.gameObject, moveArgs);
+                return Yield(2, new WaitForSeconds(this.bounceTime));
+            }
+        }
+    }
+    [Serializable]
+    internal sealed class bq : GenericGenerator<YieldInstruction>
+    {
+        internal GameManager owner;
+        public bq(GameManager self_)
+        {
+            this.owner = self_;
+        }
+
+        public override IEnumerator<YieldInstruction> GetEnumerator()
+        {
+            return new br(this.owner);
+        }
+
+        [Serializable]
+        internal sealed class br : GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
+        {
+            internal float winAmount;
+            internal string winText;
+            internal Reel reel;
+            internal IEnumerator reelEnumerator;
+            internal Payline payline;
+            internal FinalResult result;
+            internal LineToDraw lineToDraw;
+            internal IEnumerator lineEnumerator;
+            internal Slot scatterSlot;
+            internal IEnumerator scatterEnumerator;
+            internal Slot resetSlot;
+            internal IEnumerator resetEnumerator;
+            internal int autoLineIndex;
+            internal int lineIndex;
+            internal int movedIndex;
+            internal int paylineIndex;
+            internal Transform instance;
+            internal IEnumerator instanceEnumerator;
+            internal float scatterZ;
+            internal Vector3 scatterPosition;
+            internal int resetZ;
+            internal Vector3 resetPosition;
+            internal int movedZ;
+            internal Vector3 movedPosition;
+            internal int instanceZ;
+            internal Vector3 instancePosition;
+            internal GameManager owner;
+            public br(GameManager self_)
+            {
+                this.owner = self_;
+            }
+
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        return Yield(3, this.owner.StartCoroutine_Auto(this.owner.LevelUp()));
+                    case 3:
+                        return Yield(4, this.owner.StartCoroutine_Auto(this.owner.FadeOutReelScreen()));
+                    case 4:
+                        return this.RestoreButtons();
+                    case 5:
+                        return this.CheckBigWin();
+                    case 6:
+                        return this.CheckBonusRound();
+                    case 7:
+                        return Yield(8, this.owner.StartCoroutine_Auto(this.owner.BonusWin()));
+                    case 8:
+                        return this.ClearDrawnLines();
+                    case 9:
+                        return this.CheckAddedFreeSpins();
+                    case 10:
+                        return this.HighlightNextScatterSlot();
+                    case 11:
+                        return this.ResetScatterSlots();
+                    case 12:
+                        return Yield(13, this.owner.StartCoroutine_Auto(this.owner.DrawLines()));
+                    case 13:
+                        return this.FinishAutoSpinResults();
+                    case 14:
+                        return this.StartAnimatingWinningSlots();
+                    case 15:
+                        return this.ShowFreeSpinsMessage();
+                    case 16:
+                        return this.ShowPayline();
+                    case 17:
+                        return this.FinishPayline();
+                    case 18:
+                        return this.CheckAnimationEnd();
+                    case 19:
+                        YieldDefault(1);
+                        return false;
+                }
+                return this.Begin();
+            }
+
+            private bool Begin()
+            {
+                this.owner.slotsMoved = new System.Collections.Generic.List<Transform>();
+                this.winAmount = 0f;
+                this.winText = null;
+                this.reelEnumerator = UnityRuntimeServices.GetEnumerator(this.owner.reels);
+                while (this.reelEnumerator.MoveNext())
+                {
+                    object current = this.reelEnumerator.Current;
+                    this.reel = (Reel) RuntimeServices.Coerce(current, typeof(Reel));
+                    this.reel.RandomizeReel();
+                    UnityRuntimeServices.Update(this.reelEnumerator, this.reel);
+                }
+                if ((this.owner.validResults > 0))
+                {
+                    this.owner.StartCoroutine_Auto(this.owner.FadeInReelScreen());
+                    return this.ShowResults();
+                }
+                if (this.owner.levelingRound)
+                {
+                    return Yield(2, this.owner.StartCoroutine_Auto(this.owner.FadeInReelScreen()));
+                }
+                return this.RestoreButtons();
+            }
+
+            private bool RestoreButtons()
+            {
+                if ((!this.owner.freeSpinning && !this.owner.autoSpin))
+                {
+                    this.owner.gameGUI.EnableGUIButtons();
+                }
+                if ((this.owner.autoSpin && !this.owner.freeSpinning))
+                {
+                    this.owner.gameGUI.EnableButton(this.owner.gameGUI.spinButton.gameObject);
+                }
+                return false;
+            }
+
+            private bool ShowResults()
+            {
+                this.owner.gameGUI.UpdateLabels();
+                this.payline = null;
+                this.result = null;
+                this.owner.showingResults = true;
+                if (this.owner.levelingRound)
+                {
+                    return Yield(5, this.owner.StartCoroutine_Auto(this.owner.LevelUp()));
+                }
+                return this.CheckBigWin();
+            }
+
+            private bool CheckBigWin()
+            {
+                if ((this.owner.CheckForBigWin(((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio), this.owner.currentBet) != BigWinAmmount.Null))
+                {
+                    return Yield(6, this.owner.StartCoroutine_Auto(this.owner.BigWin(this.owner.CheckForBigWin(((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio), this.owner.currentBet))));
+                }
+                return this.CheckBonusRound();
+            }
+
+            private bool CheckBonusRound()
+            {
+                if ((this.owner.bonusRound && (this.owner.bonusRoundPayline != null)))
+                {
+                    return Yield(7, this.owner.StartCoroutine_Auto(this.owner.DrawLine(this.owner.bonusRoundPayline)));
+                }
+                return this.CheckSpecialRounds();
+            }
+
+            private bool ClearDrawnLines()
+            {
+                this.lineEnumerator = UnityRuntimeServices.GetEnumerator(this.owner.linesDrawn);
+                while (this.lineEnumerator.MoveNext())
+                {
+                    object obj3 = this.lineEnumerator.Current;
+                    this.lineToDraw = (LineToDraw) RuntimeServices.Coerce(obj3, typeof(LineToDraw));
+                    VectorLine.Destroy(ref this.lineToDraw.line);
+                    UnityRuntimeServices.Update(this.lineEnumerator, this.lineToDraw);
+                }
+                this.owner.linesDrawn = new System.Collections.Generic.List<LineToDraw>();
+                return this.CheckSpecialRounds();
+            }
+
+            private bool CheckSpecialRounds()
+            {
+                if ((!this.owner.freeSpinning && this.owner.cardGamblerRound))
+                {
+                    Debug.Log("Jeet gya bhai ");
+                    UnityEngine.Object.Instantiate(this.owner.prefabs.CoinShower);
+                    this.owner.cardGamblerButton.gameObject.SetActive(true);
+                }
+                if ((this.owner.scatterRound && !this.owner.freeSpinning))
+                {
+                    return Yield(9, this.owner.StartCoroutine_Auto(this.owner.ScatterWin()));
+                }
+                return this.CheckAddedFreeSpins();
+            }
+
+            private bool CheckAddedFreeSpins()
+            {
+                if (!this.owner.hasAddedFreeSpins)
+                {
+                    return this.ShowPaylines();
+                }
+                this.owner.gameGUI.messagePanel.ShowText(this.owner.level.freeSpinsAward + " MORE FREE SPINS!");
+                this.scatterEnumerator = UnityRuntimeServices.GetEnumerator(this.owner.scatterSlots);
+                return this.HighlightNextScatterSlot();
+            }
+
+            private bool HighlightNextScatterSlot()
+            {
+                if (this.scatterEnumerator.MoveNext())
+                {
+                    object obj5 = this.scatterEnumerator.Current;
+                    this.scatterSlot = (Slot) RuntimeServices.Coerce(obj5, typeof(Slot));
+                    this.scatterSlot.trans.gameObject.layer = 9;
+                    UnityRuntimeServices.Update(this.scatterEnumerator, this.scatterSlot);
+                    this.scatterZ = -2.1f;
+                    this.scatterPosition = this.scatterSlot.trans.localPosition;
+                    this.scatterPosition.z = this.scatterZ;
+                    this.scatterSlot.trans.localPosition = this.scatterPosition;
+                    UnityRuntimeServices.Update(this.scatterEnumerator, this.scatterSlot);
+                    this.owner.StartCoroutine_Auto(this.owner.HighlightSlot(this.scatterSlot));
+                    UnityRuntimeServices.Update(this.scatterEnumerator, this.scatterSlot);
+                    return Yield(10, new WaitForSeconds(0.1f));
+                }
+                this.owner.player.freeSpins += this.owner.level.freeSpinsAward;
+                this.owner.gameGUI.FreeSpinsCounter(this.owner.player.freeSpins);
+                return Yield(11, new WaitForSeconds(2f));
+            }
+
+            private bool ResetScatterSlots()
+            {
+                if ((this.owner.validResults > 0))
+                {
+                    this.resetEnumerator = UnityRuntimeServices.GetEnumerator(this.owner.scatterSlots);
+                    while (this.resetEnumerator.MoveNext())
+                    {
+                        object obj4 = this.resetEnumerator.Current;
+                        this.resetSlot = (Slot) RuntimeServices.Coerce(obj4, typeof(Slot));
+                        this.resetSlot.trans.gameObject.layer = 8;
+                        UnityRuntimeServices.Update(this.resetEnumerator, this.resetSlot);
+                        this.resetZ = 0;
+                        this.resetPosition = this.resetSlot.trans.localPosition;
+                        this.resetPosition.z = this.resetZ;
+                        this.resetSlot.trans.localPosition = this.resetPosition;
+                        UnityRuntimeServices.Update(this.resetEnumerator, this.resetSlot);
+                    }
+                }
+                return this.ShowPaylines();
+            }
+
+            private bool ShowPaylines()
+            {
+                if (!this.owner.autoSpin)
+                {
+                    return this.ShowManualPaylines();
+                }
+                this.autoLineIndex = 0;
+                while (this.autoLineIndex < this.owner.bettingLines)
+                {
+                    this.payline = this.owner.paylines[this.autoLineIndex];
+                    Debug.Log("payline" + this.payline);
+                    if ((this.payline.finalResults.Count > 0))
+                    {
+                        this.result = this.payline.finalResults[0];
+                        if (this.result.valid)
+                        {
+                            this.owner.SetupLine(this.payline);
+                        }
+                    }
+                    this.autoLineIndex++;
+                }
+                if ((((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio) > 0f))
+                {
+                    this.owner.gameGUI.messagePanel.TotalPaid((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio);
+                    this.winAmount = (this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio;
+                    if ((this.winAmount >= 100f))
+                    {
+                        this.winText = ((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio).ToString("n0");
+                    }
+                    else
+                    {
+                        this.winText = ((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio).ToString("n2");
+                    }
+                    this.owner.StartCoroutine_Auto(this.owner.gameGUI.SplashText(this.owner.transform, this.winText, 1.5f, 1, new Vector3(0f, 0f, -6f), true));
+                }
+                if (this.payline.fiveOfAKind)
+                {
+                    return Yield(12, this.owner.StartCoroutine_Auto(this.owner.FiveOfAKind(this.payline)));
+                }
+                return Yield(13, this.owner.StartCoroutine_Auto(this.owner.DrawLines()));
+            }
+
+            private bool FinishAutoSpinResults()
+            {
+                this.owner.StartCoroutine_Auto(this.owner.FadeOutReelScreen());
+                this.owner.showingResults = false;
+                this.owner.gameGUI.EnableButton(this.owner.gameGUI.spinButton.gameObject);
+                return YieldDefault(19);
+            }
+
+            private bool ShowManualPaylines()
+            {
+                this.owner.showingResults = true;
+                if ((((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio) > 0f))
+                {
+                    this.owner.gameGUI.messagePanel.TotalPaid((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio);
+                    this.winAmount = (this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio;
+                    if ((this.winAmount >= 100f))
+                    {
+                        this.winText = ((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio).ToString("n0");
+                    }
+                    else
+                    {
+                        this.winText = ((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio).ToString("n2");
+                    }
+                    this.owner.StartCoroutine_Auto(this.owner.gameGUI.SplashText(this.owner.transform, this.winText, 1.5f, 1, new Vector3(0f, 0f, -6f), true));
+                }
+                this.lineIndex = 0;
+                while (this.lineIndex < this.owner.bettingLines)
+                {
+                    this.payline = this.owner.paylines[this.lineIndex];
+                    Debug.Log("payline" + this.payline);
+                    if ((this.payline.finalResults.Count > 0))
+                    {
+                        this.result = this.payline.finalResults[0];
+                        if (this.result.valid)
+                        {
+                            this.owner.SetupLine(this.payline);
+                        }
+                    }
+                    this.lineIndex++;
+                }
+                return Yield(14, this.owner.StartCoroutine_Auto(this.owner.DrawLines()));
+            }
+
+            private bool StartAnimatingWinningSlots()
+            {
+                this.movedIndex = 0;
+                while (this.movedIndex < this.owner.slotsMoved.Count)
+                {
+                    this.owner.slotsMoved[this.movedIndex].gameObject.layer = 8;
+                    this.movedZ = 0;
+                    this.movedPosition = this.owner.slotsMoved[this.movedIndex].localPosition;
+                    this.movedPosition.z = this.movedZ;
+                    this.owner.slotsMoved[this.movedIndex].localPosition = this.movedPosition;
+                    this.movedIndex++;
+                }
+                this.owner.showingResults = false;
+                this.owner.animatingWinningSlots = true;
+                return YieldDefault(15);
+            }
+
+            private bool ShowFreeSpinsMessage()
+            {
+                if ((!this.owner.freeSpinning && !this.owner.scatterRound))
+                {
+                    this.owner.gameGUI.EnableGUIButtons();
+                }
+                else if (this.owner.scatterRound)
+                {
+                    this.owner.gameGUI.EnableButton(this.owner.gameGUI.spinButton.gameObject);
+                    this.owner.gameGUI.startFreeSpinsMessage = ((GameObject) UnityEngine.Object.Instantiate(this.owner.gameGUI.startFreeSpinsMessagePrefab, Vector3.zero, Quaternion.identity)).transform;
+                    this.owner.gameGUI.startFreeSpinsMessage.parent = this.owner.gameGUI.bottomBar;
+                    this.owner.gameGUI.startFreeSpinsMessage.localPosition = new Vector3(-241f, 234f, -8f);
+                }
+                return this.AnimateWinningSlots();
+            }
+
+            private bool AnimateWinningSlots()
+            {
+                if (this.owner.animatingWinningSlots)
+                {
+                    this.paylineIndex = 0;
+                    return this.NextPayline();
+                }
+                return this.FadeOutAndFinish();
+            }
+
+            private bool NextPayline()
+            {
+                while (this.paylineIndex < this.owner.bettingLines)
+                {
+                    this.payline = this.owner.paylines[this.paylineIndex];
+                    if (this.payline.finalResults.Count > 0)
+                    {
+                        if (this.payline.fiveOfAKind)
+                        {
+                            return Yield(16, this.owner.StartCoroutine_Auto(this.owner.FiveOfAKind(this.payline)));
+                        }
+                        return this.ShowPayline();
+                    }
+                    this.paylineIndex++;
+                }
+                return YieldDefault(18);
+            }
+
+            private bool ShowPayline()
+            {
+                this.result = this.payline.finalResults[0];
+                if ((this.result.valid && (this.result.slot.slotCategory != SlotCategory.Bonus)))
+                {
+                    if ((this.result.slot.slotCategory == SlotCategory.Normal) || (this.result.slot.slotCategory == SlotCategory.Wild))
+                    {
+                        this.owner.gameGUI.messagePanel.PaylinePaid(this.paylineIndex + 1, (this.result.totalMultiplier * this.owner.betPerLine) * this.owner.payoutRatio);
+                    }
+                    this.owner.StartCoroutine_Auto(this.owner.DrawLine(this.payline));
+                    this.winAmount = (this.result.totalMultiplier * this.owner.betPerLine) * this.owner.payoutRatio;
+                    if ((this.winAmount <= 0f))
+                    {
+                        this.owner.StartCoroutine_Auto(this.owner.gameGUI.SplashText(this.owner.transform, "BONUS", 1.2f, 0.8f, new Vector3(0f, 0f, -6f), false));
+                    }
+                    else
+                    {
+                        if ((this.winAmount >= 100f))
+                        {
+                            this.winText = this.winAmount.ToString("n0");
+                        }
+                        else
+                        {
+                            this.winText = this.winAmount.ToString("n2");
+                        }
+                        this.owner.StartCoroutine_Auto(this.owner.gameGUI.SplashText(this.owner.transform, this.winText, 1.2f, 0.8f, new Vector3(0f, 0f, -6f), false));
+                    }
+                    return Yield(17, new WaitForSeconds(2f));
+                }
+                this.paylineIndex++;
+                return this.NextPayline();
+            }
+
+            private bool FinishPayline()
+            {
+                this.instanceEnumerator = UnityRuntimeServices.GetEnumerator(this.result.instances);
+                while (this.instanceEnumerator.MoveNext())
+                {
+                    object obj6 = this.instanceEnumerator.Current;
+                    this.instance = (Transform) RuntimeServices.Coerce(obj6, typeof(Transform));
+                    this.instanceZ = 0;
+                    this.instancePosition = this.instance.localPosition;
+                    this.instancePosition.z = this.instanceZ;
+                    this.instance.localPosition = this.instancePosition;
+                    UnityRuntimeServices.Update(this.instanceEnumerator, this.instance);
+                    this.instance.gameObject.layer = 8;
+                    UnityRuntimeServices.Update(this.instanceEnumerator, this.instance);
+                }
+                this.owner.DestroyLastLine();
+                this.paylineIndex++;
+                return this.NextPayline();
+            }
+
+            private bool CheckAnimationEnd()
+            {
+                if (this.owner.freeSpinning)
+                {
+                    return this.FadeOutAndFinish();
+                }
+                return this.AnimateWinningSlots();
+            }
+
+            private bool FadeOutAndFinish()
+            {
+                this.owner.StartCoroutine_Auto(this.owner.FadeOutReelScreen());
+                return YieldDefault(19);
+            }
+        }
+    }
+    [Serializable]
+    internal sealed class bt : GenericGenerator<YieldInstruction>
+    {
+        internal GameManager owner;
+        public bt(GameManager self_)
+        {
+            this.owner = self_;
+        }
+
+        public override IEnumerator<YieldInstruction> GetEnumerator()
+        {
+            return new bu(this.owner);
+        }
+
+        [Serializable]
+        internal sealed class bu : GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
+        {
+            internal GameManager owner;
+            public bu(GameManager self_)
+            {
+                this.owner = self_;
+            }
+
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        return Yield(3, new WaitForSeconds(1f));
+                    case 3:
+                        break;
+                    default:
+                        if (this.owner.autoSpin)
+                        {
+                            this.owner.StartCoroutine_Auto(this.owner.StopAutoSpin());
+                            YieldDefault(1);
+                            return false;
+                        }
+                        this.owner.gameGUI.autoSpinMessage.SetSprite("autospin_stop");
+                        ((tk2dSprite) this.owner.gameGUI.spinButton.GetComponent(typeof(tk2dSprite))).SetSprite("spin_button_stop");
+                        ((tk2dUIItem) this.owner.gameGUI.spinButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnDownMethodName = string.Empty;
+                        ((tk2dUIItem) this.owner.gameGUI.spinButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnUpMethodName = string.Empty;
+                        this.owner.autoSpin = true;
+                        break;
+                }
+                if (this.owner.autoSpin)
+                {
+                    return Yield(2, this.owner.StartCoroutine_Auto(this.owner.Spin()));
+                }
+                YieldDefault(1);
+                return false;
+            }
+        }
+    }
+    [Serializable]
+    internal sealed partial class bv : GenericGenerator<object>
+    {
+        internal GameManager uk;
+        public bv(GameManager self_)
+        {
+            this.uk = self_;
+        }
+
+        public override IEnumerator<object> GetEnumerator()
+        {
+            return new bw(this.uk);
+        }
+
+        [Serializable]
+        internal sealed partial class bw : GenericGeneratorEnumerator<object>, IEnumerator
+        {
+            internal GameManager ul;
+            public bw(GameManager self_)
+            {
+                this.ul = self_;
+            }
+        }
+    }
+}

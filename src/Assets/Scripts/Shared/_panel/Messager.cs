@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Messager : MonoBehaviour
+{
+    public void OnClick()
+    {
+        Debug.Log(gameObject.name);
+    }
+}

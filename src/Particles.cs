@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Particles {
+	public GameObject bonusSlot; 
+    public GameObject scatterSlot;
+}
