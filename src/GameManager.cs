@@ -14,6 +14,21 @@ public partial class GameManager : MonoBehaviour
 {
 	internal sealed partial class DrawLineGenerator : GenericGenerator<WaitForSeconds>
 	{
+		internal Payline payline;
+
+		internal GameManager owner;
+
+		public DrawLineGenerator(Payline payline, GameManager self_)
+		{
+			this.payline = payline;
+			owner = self_;
+		}
+
+		public override IEnumerator<WaitForSeconds> GetEnumerator()
+		{
+			return new DrawLineEnumerator(payline, owner);
+		}
+
 		[Serializable]
 		internal sealed class DrawLineEnumerator : GenericGeneratorEnumerator<WaitForSeconds>
 		{
@@ -735,17 +750,6 @@ public partial class GameManager : MonoBehaviour
 				YieldDefault(1);
 				return false;
 			}
-		}
-	}
-
-	[Serializable]
-	internal sealed partial class YieldInstructionGenerator : GenericGenerator<YieldInstruction>
-	{
-		internal GameManager owner;
-
-		public YieldInstructionGenerator(GameManager self_)
-		{
-			owner = self_;
 		}
 	}
 }

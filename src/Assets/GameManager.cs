@@ -384,7 +384,7 @@ public partial class GameManager : MonoBehaviour
 
             private bool CheckBigWin()
             {
-                if ((this.owner.CheckForBigWin(((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio), this.owner.currentBet) != BigWinAmmount.Null))
+                if ((this.owner.CheckForBigWin(((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio), this.owner.currentBet) != Win.None))
                 {
                     return Yield(6, this.owner.StartCoroutine_Auto(this.owner.BigWin(this.owner.CheckForBigWin(((this.owner.player.multiplier * this.owner.betPerLine) * this.owner.payoutRatio), this.owner.currentBet))));
                 }

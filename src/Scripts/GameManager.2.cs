@@ -309,7 +309,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			yield return StartCoroutine(LevelUp());
 		}
-		if (CheckForBigWin(player.multiplier * betPerLine * payoutRatio, currentBet) != BigWins.NONE)
+		if (CheckForBigWin(player.multiplier * betPerLine * payoutRatio, currentBet) != Win.None)
 		{
 			yield return StartCoroutine(BigWin(CheckForBigWin(player.multiplier * betPerLine * payoutRatio, currentBet)));
 		}

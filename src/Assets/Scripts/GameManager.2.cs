@@ -10,8 +10,35 @@ public partial class GameManager : MonoBehaviour
 {
     internal sealed partial class ax : GenericGenerator<WaitForSeconds>
     {
+        internal Win win;
+        internal GameManager manager;
+
+        public ax(Win win, GameManager self_)
+        {
+            this.win = win;
+            manager = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
+        {
+            return new ay(win, manager);
+        }
+
         internal sealed partial class ay : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
+            internal GameObject pt;
+            internal tk2dSprite pu;
+            internal Transform pv;
+            internal Transform pw;
+            internal Win px;
+            internal GameManager py;
+
+            public ay(Win win, GameManager self_)
+            {
+                px = win;
+                py = self_;
+            }
+
             public override bool MoveNext()
             {
                 switch (_state)

@@ -670,35 +670,4 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 	}
-
-	[Serializable]
-	internal sealed partial class ck : Boo.Lang.GenericGenerator<UnityEngine.YieldInstruction>
-	{
-		internal GameManager gameManager;
-
-		public ck(GameManager self_)
-		{
-			gameManager = self_;
-		}
-
-		public override System.Collections.Generic.IEnumerator<UnityEngine.YieldInstruction> GetEnumerator()
-		{
-			return new cl(gameManager);
-		}
-
-		[Serializable]
-		internal sealed partial class cl : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.YieldInstruction>, System.Collections.IEnumerator
-		{
-			internal Payline wu;
-
-			internal int wv;
-
-			internal GameManager ww;
-
-			public cl(GameManager self_)
-			{
-				ww = self_;
-			}
-		}
-	}
 }

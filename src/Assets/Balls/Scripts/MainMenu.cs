@@ -244,6 +244,11 @@ public class MainMenu : MonoBehaviour {
 		yield return new WaitForSeconds(0.2f);
 	}
 	
+	public virtual void TweenCompleteInterface()
+	{
+		interfaceTweening = false;
+	}
+	
 	public virtual void ToggleNotifications(tk2dUIItem uiitem)
 	{
 		if (PlayerPrefsX.GetBool("Notifications"))

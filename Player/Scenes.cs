@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Player
+{
+	/// The build settings: scene 0 is the main menu, then the five levels.
+	public static class Scenes
+	{
+		public static void Register()
+		{
+			Engine.AddScene("MainMenu", MainMenuScene.Build);
+		}
+	}
+}

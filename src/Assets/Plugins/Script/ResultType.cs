@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum ResultType
+{
+	Win50,
+	BigWin,
+	EpicWin,
+	ScatterWin,
+	BonusWin
+}

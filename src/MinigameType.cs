@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum MinigameType
+{
+	Chest,
+	Wheel,
+	MatchTwo,
+	FreeSpinMultiplier,
+	TakeItOrLeaveIt
+}

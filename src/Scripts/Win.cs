@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum Win
+{
+	None,
+	BigWin,
+	MegaWin,
+	EpicWin
+}

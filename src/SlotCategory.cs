@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum SlotCategory
+{
+	Normal,
+	Wild,
+	Bonus,
+	Scatter
+}

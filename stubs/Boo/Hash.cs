@@ -1,0 +1,8 @@
+// Stand-in for Boo.Lang.Hash, the hashtable type used by decompiled UnityScript.
+namespace Boo.Lang
+{
+    public class Hash : System.Collections.Hashtable
+    {
+        public Hash() { }
+    }
+}

@@ -1,0 +1,91 @@
+// Stand-in for the 2D Toolkit text mesh, camera, sprite animator, progress bar and UI button (tk2dUIItem).
+using UnityEngine;
+
+public class tk2dTextMesh : MonoBehaviour
+{
+	public string text = "";
+	public Color color = Color.white;
+	public Vector3 scale = Vector3.one;
+	public void Commit() { }
+}
+
+public class tk2dCamera : MonoBehaviour { }
+
+public class tk2dSpriteAnimator : MonoBehaviour
+{
+	/// Name of the clip last played (kept after Stop); the host prints it.
+	public string clipName;
+	public bool Playing { get; private set; }
+	public void Play(string name) { clipName = name; Playing = true; }
+	public void Stop() { Playing = false; }
+}
+
+public class tk2dUIProgressBar : MonoBehaviour
+{
+	public Transform clippedSpriteBar;
+	float value;
+
+	/// Progress 0..1; shows it by clipping the bar's tk2dClippedSprite to that width.
+	public float Value
+	{
+		get => value;
+		set
+		{
+			this.value = Mathf.Clamp01(value);
+			var clipped = clippedSpriteBar != null ? clippedSpriteBar.GetComponent<tk2dClippedSprite>() : null;
+			if (clipped != null) clipped.ClipRect = new Rect(0, 0, this.value, 1);
+		}
+	}
+}
+
+public class tk2dUIItem : MonoBehaviour
+{
+	public GameObject sendMessageTarget;
+	public string SendMessageOnDownMethodName = "";
+	public string SendMessageOnUpMethodName = "";
+	public string SendMessageOnClickMethodName = "";
+	public bool isPressed { get; private set; }
+	public bool IsPressed => isPressed;
+
+	/// Whether a touch can reach it: its object is active in the hierarchy and has an enabled collider.
+	public bool CanPress
+	{
+		get
+		{
+			if (!this || !gameObject.activeInHierarchy) return false;
+			var c = gameObject.collider;
+			return c != null && c.enabled;
+		}
+	}
+
+	/// Host side: touch down. Sends the down message; false (and nothing sent) when it can't be touched.
+	public bool Press()
+	{
+		if (!CanPress) return false;
+		isPressed = true;
+		Send(SendMessageOnDownMethodName);
+		return true;
+	}
+
+	/// Host side: touch up after a successful Press. Sends the up message, then the click message.
+	public void Release()
+	{
+		if (!isPressed) return;
+		isPressed = false;
+		Send(SendMessageOnUpMethodName);
+		Send(SendMessageOnClickMethodName);
+	}
+
+	/// Host side: Press then Release; false when it can't be touched.
+	public bool Click()
+	{
+		if (!Press()) return false;
+		Release();
+		return true;
+	}
+
+	void Send(string method)
+	{
+		if (sendMessageTarget != null && !string.IsNullOrEmpty(method)) sendMessageTarget.SendMessage(method, this);
+	}
+}
