@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace Player
+namespace PlayerHost
 {
 	/// Small helpers that put scene objects together: placeholder art (a sprite is its name, a clip a named empty).
 	static class Build

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Vectrosity;
 
-namespace Player
+namespace PlayerHost
 {
 	/// Options, start and the typed commands (click, hold, key, wait, show, gizmos, quit).
 	public static class Host

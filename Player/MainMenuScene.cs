@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using static Player.Build;
+using static PlayerHost.Build;
 
-namespace Player
+namespace PlayerHost
 {
 	/// Scene 0, "MainMenu": the level map, the hourly bonus machine, options and the store.
 	static class MainMenuScene

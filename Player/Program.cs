@@ -1,6 +1,6 @@
 // The Player: does the Unity player's part for the game in src/ - builds the scenes, runs the frame loop, reads typed input.
 // dotnet run --project Player -- [--seed N] [--prefs FILE] [--screen WxH] [--offline]
-namespace Player
+namespace PlayerHost
 {
 	public static class Program
 	{

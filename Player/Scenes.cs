@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Player
+namespace PlayerHost
 {
 	/// The build settings: scene 0 is the main menu, then the five levels.
 	public static class Scenes

@@ -1,8 +1,8 @@
 using System.Linq;
 using UnityEngine;
-using static Player.Build;
+using static PlayerHost.Build;
 
-namespace Player
+namespace PlayerHost
 {
 	/// What both kinds of scene hold: the camera, GeneralGUI's windows, messages and options, and the InApps store.
 	static class SharedScene
