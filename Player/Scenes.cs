@@ -8,6 +8,7 @@ namespace PlayerHost
 		public static void Register()
 		{
 			Engine.AddScene("MainMenu", MainMenuScene.Build);
+			for (int i = 1; i <= 5; i++) Engine.AddScene("Level" + i, LevelScene.Builder(i));
 		}
 	}
 }

@@ -86,7 +86,28 @@ namespace UnityEngine
 		}
 		internal static void AwakeComponent(Component c)
 		{
-			if (c is MonoBehaviour mb && !mb.awoken) { mb.awoken = true; Call(mb, "Awake", null, false); Call(mb, "Main", null, false); }
+			if (c is MonoBehaviour mb && !mb.awoken) { mb.awoken = true; FillSerialized(mb, typeof(Component), 0); Call(mb, "Awake", null, false); Call(mb, "Main", null, false); }
+		}
+
+		/// As Unity's serializer does, a serialized field is never null: empty strings, lists and arrays, new [Serializable] objects.
+		static void FillSerialized(object target, Type stop, int depth)
+		{
+			if (depth > 7 || target.GetType().Assembly == stubs) return;
+			foreach (var f in Serialized(target.GetType(), stop))
+			{
+				var t = f.FieldType;
+				var value = f.GetValue(target);
+				if (value == null)
+				{
+					if (t == typeof(string)) value = "";
+					else if (t.IsArray) value = Array.CreateInstance(t.GetElementType(), 0);
+					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(t);
+					else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly) value = Activator.CreateInstance(t, true);
+					if (value != null) f.SetValue(target, value);
+				}
+				if (value != null && !(value is string) && value.GetType().IsClass && value.GetType().IsSerializable && value.GetType().Assembly != typeof(object).Assembly && !(value is Object))
+					FillSerialized(value, typeof(object), depth + 1);
+			}
 		}
 		internal static void Deactivated(GameObject root)
 		{
