@@ -14,13 +14,13 @@ namespace PlayerHost
 		// Symbols: sprite, category, (count, multiplier) pairs from the longest run down; the scatter's pairs give free spins.
 		static readonly (string sprite, SlotCategory category, int copies, float[] pays)[] symbols =
 		{
-			("anchor", SlotCategory.Normal, 3, new float[] { 5, 10, 4, 5, 3, 2 }),
-			("compass", SlotCategory.Normal, 3, new float[] { 5, 15, 4, 6, 3, 3 }),
-			("parrot", SlotCategory.Normal, 2, new float[] { 5, 25, 4, 10, 3, 4 }),
-			("rum", SlotCategory.Normal, 2, new float[] { 5, 40, 4, 15, 3, 5 }),
-			("ship", SlotCategory.Normal, 1, new float[] { 5, 80, 4, 30, 3, 10 }),
-			("chest", SlotCategory.Normal, 1, new float[] { 5, 150, 4, 50, 3, 15 }),
-			("wild", SlotCategory.Wild, 1, new float[] { 5, 200, 4, 60, 3, 20 }),
+			("anchor", SlotCategory.Normal, 3, new float[] { 5, 30, 4, 10, 3, 3 }),
+			("compass", SlotCategory.Normal, 3, new float[] { 5, 50, 4, 20, 3, 5 }),
+			("parrot", SlotCategory.Normal, 2, new float[] { 5, 100, 4, 40, 3, 10 }),
+			("rum", SlotCategory.Normal, 2, new float[] { 5, 150, 4, 60, 3, 15 }),
+			("ship", SlotCategory.Normal, 1, new float[] { 5, 250, 4, 80, 3, 20 }),
+			("chest", SlotCategory.Normal, 1, new float[] { 5, 500, 4, 120, 3, 30 }),
+			("wild", SlotCategory.Wild, 1, new float[] { 5, 1000, 4, 200, 3, 50 }),
 			("bonus", SlotCategory.Bonus, 1, new float[] { 5, 0, 4, 0, 3, 0 }),
 			("scatter", SlotCategory.Scatter, 1, new float[] { 5, 20, 4, 15, 3, 10 }),
 		};

@@ -320,7 +320,7 @@ public partial class GameManager : MonoBehaviour
 								{
 									linePoints[pointIndex].y = targetPoints[pointIndex].y;
 									linePoints[pointIndex].x = targetPoints[pointIndex].x;
-									if (pointIndex < targetPoints.Length - 1 && currentLine.payline.slots.Count > 0)
+									if (pointIndex < targetPoints.Length - 1 && currentLine.payline.slots.Count > 0 && currentLine.payline.finalResults.Count > 0)
 									{
 										slotTransform = currentLine.payline.slots[pointIndex - 1].trans;
 										UnityRuntimeServices.Update(lineEnumerator, currentLine);

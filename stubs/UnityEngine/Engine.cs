@@ -105,8 +105,9 @@ namespace UnityEngine
 					else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly) value = Activator.CreateInstance(t, true);
 					if (value != null) f.SetValue(target, value);
 				}
-				if (value != null && !(value is string) && value.GetType().IsClass && value.GetType().IsSerializable && value.GetType().Assembly != typeof(object).Assembly && !(value is Object))
-					FillSerialized(value, typeof(object), depth + 1);
+				foreach (var item in value is IList list ? list.Cast<object>() : new[] { value })
+					if (item != null && !(item is string) && item.GetType().IsClass && item.GetType().IsSerializable && item.GetType().Assembly != typeof(object).Assembly && !(item is Object))
+						FillSerialized(item, typeof(object), depth + 1);
 			}
 		}
 		internal static void Deactivated(GameObject root)

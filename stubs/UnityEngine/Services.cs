@@ -43,7 +43,7 @@ namespace UnityEngine
 		public static void Log(object message) => Write("log", message?.ToString() ?? "Null");
 		public static void LogWarning(object message) => Write("warning", message?.ToString());
 		public static void LogError(object message) => Write("error", message?.ToString());
-		public static void LogException(Exception e) => Write("exception", e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
+		public static void LogException(Exception e) => Write("exception", e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => !l.StartsWith("at System.")));
 	}
 
 	public static class PlayerPrefs

@@ -67,13 +67,13 @@ public class tk2dUIItem : MonoBehaviour
 		return true;
 	}
 
-	/// Host side: touch up after a successful Press. Sends the up message, then the click message.
+	/// Host side: touch up after a successful Press. Sends the up message, then the click message, each only while it can still be touched.
 	public void Release()
 	{
 		if (!isPressed) return;
 		isPressed = false;
-		Send(SendMessageOnUpMethodName);
-		Send(SendMessageOnClickMethodName);
+		if (CanPress) Send(SendMessageOnUpMethodName);
+		if (CanPress) Send(SendMessageOnClickMethodName);
 	}
 
 	/// Host side: Press then Release; false when it can't be touched.
