@@ -65,10 +65,15 @@ namespace PlayerHost
 
 		static void Say(string text) => Debug.Output?.Invoke(text);
 
-		/// The live object a name or a path of names ends at; an active one first.
-		public static GameObject Find(string path) => Engine.Roots().SelectMany(r => r.GetComponentsInChildren(typeof(Transform)))
-			.Select(t => t.gameObject).Where(g => Engine.PathOf(g) == path || Engine.PathOf(g).EndsWith("/" + path))
-			.OrderBy(g => g.activeInHierarchy ? 0 : 1).ThenBy(g => g.collider && g.collider.enabled ? 0 : 1).FirstOrDefault();
+		/// The live object a name or a path of names ends at; an active one first; "PATH#N" the Nth of those (same-named objects, in scene order).
+		public static GameObject Find(string path)
+		{
+			int at = path.LastIndexOf('#'), nth = 1;
+			if (at > 0 && int.TryParse(path.Substring(at + 1), out nth)) path = path.Substring(0, at); else nth = 1;
+			return Engine.Roots().SelectMany(r => r.GetComponentsInChildren(typeof(Transform)))
+				.Select(t => t.gameObject).Where(g => Engine.PathOf(g) == path || Engine.PathOf(g).EndsWith("/" + path))
+				.OrderBy(g => g.activeInHierarchy ? 0 : 1).ThenBy(g => g.collider && g.collider.enabled ? 0 : 1).Skip(nth - 1).FirstOrDefault();
+		}
 
 		static void Press(string path, float seconds)
 		{

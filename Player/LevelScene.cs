@@ -66,6 +66,7 @@ namespace PlayerHost
 			gm.minigame = Minigames.For(gm.minigameType);
 
 			gm.reelsParent = Obj("Reels", null, -240, 100).transform;
+			Add<ReelParentGizmo>(gm.reelsParent.gameObject, g => g.gameManager = gm);
 			var glow = Sliced("GridGlow", null);
 			Prefab(glow.gameObject);
 			for (int r = 0; r < gm.reelAmount; r++)
@@ -163,6 +164,7 @@ namespace PlayerHost
 			Button("Simulate", g.bottomBar, main, "SimulateSpins", "simulate", 50, 30);
 			Button("Pause", g.bottomBar, main, "PauseFreeSpins", "pause", 100, 30);
 			gm.cardGamblerButton = Button("GambleButton", g.bottomBar, main, "StartCardGambler", "gamble_button", 300, 60).transform;
+			gm.cardGamblerButton.gameObject.SetActive(false);
 			g.statsCounter = Text("Stats", root, "", 480, 0);
 
 			var panel = Obj("MessagePanel", root, 300, 250);

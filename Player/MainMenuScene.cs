@@ -33,6 +33,8 @@ namespace PlayerHost
 			menu.gemsLabel = Text("Gems", menu.topInterface, "", 300);
 			menu.experienceBar = Add<tk2dUIProgressBar>(Obj("ExperienceBar", menu.topInterface, 0, -30));
 			menu.statsCounter = Text("Stats", menu.topInterface, "", 400, -100);
+			Add<ResponsiveTransform>(Sprite("Logo", menu.topInterface, "logo", -450).gameObject, r => { r.responsivePosition = r.localPosition = true; r.responsivePositionVector = new Vector3(-560, 0, 0); r.responsiveScale = true; r.responsiveScaleVector = new Vector3(0.8f, 0.8f, 1); });
+			Add<PlatformExclusive>(Button("GameCenter", menu.topInterface, main, "OpenGameCenter", "game_center", 450).gameObject, p => p.showOnlyFor = Platform.iOS);
 			Bar("TopBar", "Top Bar Background", menu.topInterface, main, ("Options", "ToggleOptions"), ("BuyCoins", "ToggleInAppsWindow"), ("BuyGems", "ToggleInAppsWindow"));
 
 			menu.bottomInterface = Obj("BottomInterface", null, 0, -330).transform;
@@ -56,6 +58,7 @@ namespace PlayerHost
 			}
 			Prefab(light.gameObject);
 			menu.youAreHere = Sprite("YouAreHere", menu.scrollableArea, "you_are_here", 0, 200).transform;
+			Add<ParticlesMode>(Obj("MapParticles", menu.scrollableArea, 0, 0, -5));
 
 			var play = Sprite("PlayButton", null, "play_button");
 			Add<BoxCollider>(play.gameObject);
@@ -74,7 +77,7 @@ namespace PlayerHost
 				var card = Obj(names[i], menu.scrollableArea, -480 + i * 240, -60);
 				Add<tk2dSprite>(card, s => s.SetSprite("level_card"));
 				Add<BoxCollider>(card);
-				var button = Add<LevelButton>(card, b => { b.levelName = names[i]; b.levelRequired = i * 10; b.playButtonCoords = new Vector3(0, -90, -1); b.lockCoords = new Vector3(0, 0, -1); b.collectSFX = Clip("collect"); });
+				var button = Add<LevelButton>(card, b => { b.levelName = names[i]; b.levelRequired = i * 10; b.levelToReward = i * 10 + 10; b.playButtonCoords = new Vector3(0, -90, -1); b.lockCoords = new Vector3(0, 0, -1); b.collectSFX = Clip("collect"); });
 				Add<tk2dUIItem>(card, u => { u.sendMessageTarget = card; u.SendMessageOnClickMethodName = "TurnAround"; });
 				Sprite("Title", card.transform, "title_" + names[i], 0, 90);
 				button.banditSprite = Sprite("Bandit", card.transform, "bandit_" + names[i]);

@@ -83,7 +83,6 @@ public partial class GameManager : MonoBehaviour {
 			cardGamblerButton.gameObject.SetActive(false);	// Disabling Card Gambler gui button
 			validResults = 0;								// Reseting valid lines count
 			scatterCount = 0;								// Reseting scatter slot amount
-			levelingRound = false;							// Reseting leveling round flag
 			bonusRound = false;								// Reseting bonus round flag
 			bonusRoundPayline = null;						// Reseting bonus round payline
 			scatterRound = false;							// Reseting scatter round flag

@@ -39,6 +39,13 @@ public static class GoogleIABManager
     public static event Action<string> queryInventoryFailedEvent;
     public static event Action<string> consumePurchaseFailedEvent;
 
+    // A fresh start of the player has no listeners left from the last one.
+    static GoogleIABManager() => Engine.Restarted += () =>
+    {
+        billingSupportedEvent = null; billingNotSupportedEvent = null; purchaseSucceededEvent = null; purchaseFailedEvent = null;
+        queryInventorySucceededEvent = null; queryInventoryFailedEvent = null; consumePurchaseFailedEvent = null;
+    };
+
     public static void purchaseFailed(string error)
     {
         Debug.Write("billing", "purchase failed: " + error);

@@ -32,6 +32,8 @@ namespace UnityEngine
 		public static string CurrentScene { get; private set; }
 		/// Raised before a scene's objects are dropped (stand-ins that keep their own lists clear them).
 		public static event Action Unloading;
+		/// Raised by Reset, a fresh start of the player: stand-ins with static state outside the scenes drop it.
+		public static event Action Restarted;
 
 		internal static void Register(GameObject g) => all.Add(g);
 		public static IEnumerable<GameObject> LiveObjects() => all.Where(g => !g.destroyed && !g.isAsset && g.activeInHierarchy).ToList();
@@ -50,7 +52,7 @@ namespace UnityEngine
 		{
 			all.Clear(); routines.Clear(); destroyQueue.Clear(); scenes.Clear(); sceneOrder.Clear();
 			pendingScene = null; CurrentScene = null; Unloading?.Invoke();
-			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Debug.Lines.Clear(); Gizmos.Lines.Clear();
+			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Debug.Lines.Clear(); Gizmos.Lines.Clear(); Restarted?.Invoke();
 		}
 
 		public static void LoadScene(string name)
@@ -237,7 +239,7 @@ namespace UnityEngine
 			{
 				if (obj is GameObject g)
 				{
-					foreach (var each in g.Walk().ToList()) { each.destroyed = true; foreach (var c in each.components) c.destroyed = true; }
+					foreach (var each in g.Walk().ToList()) { each.destroyed = true; foreach (var c in each.components) { (c as AudioSource)?.Stop(); c.destroyed = true; } }
 					g.transform.parent?.children.Remove(g.transform);
 				}
 				else if (obj is Component c && !(c is Transform)) { c.destroyed = true; c.gameObject.components.Remove(c); }

@@ -43,6 +43,8 @@ public class iTween : MonoBehaviour
 	static void Launch(GameObject target, Kind kind, Hashtable table)
 	{
 		if (target == null) return;
+		// As iTween's conflict check: a new tween ends one of the same kind still running or waiting on the object.
+		foreach (iTween other in target.GetComponents(typeof(iTween))) if (other.kind == kind && !other.stopped) other.Finish();
 		var tween = target.AddComponent<iTween>();
 		tween.kind = kind;
 		tween.args = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);

@@ -170,6 +170,7 @@ public partial class GameManager : MonoBehaviour
 			globalResults = new List<Slot> ();
             player.multiplier = 0;
             scatterCount = 0;
+            bonusRound = false;
 			foreach (Payline payline in paylines) {
 				payline.fiveOfAKind = false;
 				payline.slots = new List<Slot> ();

@@ -117,6 +117,7 @@ public class MainMenu : MonoBehaviour {
 	public virtual void ClearPrefs()
 	{
 		PlayerPrefs.DeleteAll();
+		((InApps)(GetComponent(typeof(InApps)))).UnsubscribeToEvents();
 		Application.LoadLevel(0);
 	}
 	

@@ -7,11 +7,9 @@ using UnityScript.Lang;
 
 public partial class GameManager : MonoBehaviour
 {
+    List<Slot> bonusSlots; string refBonus; GameObject particleInstance;  // kept for the FreeSpins that a closed message resumes after PauseFreeSpins
     public virtual IEnumerator FreeSpins()
     {
-        List<Slot> bonusSlots = null;
-        string refBonus = null;
-        GameObject particleInstance = null;
         if ((!freeSpinsPaused))
         {
             bonusSlots = new List<Slot>();
@@ -41,6 +39,7 @@ public partial class GameManager : MonoBehaviour
                         {
                             (((tk2dSprite)slot.instance.GetComponent(typeof(tk2dSprite)))).SetSprite(((string)refNormal));
                             slot.sprite = refNormal;
+                            slot.multipliers = slotsConfig.Find(c => c.sprite == refNormal).multipliers;
                             slot.slotCategory = SlotCategory.Normal;
                         }
                         else if ((refWild == "3_wild"))
@@ -141,6 +140,7 @@ public partial class GameManager : MonoBehaviour
         {
             (((tk2dSprite)bSlot.instance.GetComponent(typeof(tk2dSprite)))).SetSprite(((string)refBonus));
             bSlot.sprite = refBonus;
+            bSlot.multipliers = slotsConfig.Find(c => c.sprite == refBonus).multipliers;
             bSlot.slotCategory = SlotCategory.Bonus;	
         }
         
@@ -242,6 +242,7 @@ public partial class GameManager : MonoBehaviour
     
     public virtual IEnumerator LevelUp()
     {
+        levelingRound = false;
         if (autoSpin)
             StartCoroutine_Auto(StopAutoSpin());
         yield return new WaitForSeconds((float)0.5);

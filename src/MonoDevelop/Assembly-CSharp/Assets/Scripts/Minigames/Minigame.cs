@@ -49,6 +49,7 @@ public class Minigame : MonoBehaviour
 
 			tk.sendMessageTarget = gameObject;
 			tk.SendMessageOnClickMethodName = "Clicked";
+			StartCoroutine(AnimateFloat(go.gameObject));
 		}
 	}
 
