@@ -99,6 +99,9 @@ namespace PlayerHost
 			var bigWin = Sprite("BigWin", null, "bigWin");
 			foreach (var stars in new[] { "L_Stars", "R_Stars" }) Add<TweenPosition>(Sprite(stars, bigWin.transform, "stars").gameObject);
 			var xpPin = Sprite("LevelXPPin", null, "xp_pin");
+			var modal = Obj("Modal");
+			Add<Modal>(modal, m => { m.backgroundFilter = Sliced("BackgroundFilter", modal.transform, 0.6f); m.backgroundPanel = Sliced("BackgroundPanel", modal.transform); m.panel = Obj("Panel", modal.transform).transform;
+				m.startButton = Button("Start", m.panel, modal, "", "start_button"); m.closeButton = Button("Close", m.panel, modal, "", "close_button"); m.titleLabel = Text("Title", m.panel); m.descriptionLabel = Text("Description", m.panel); });
 			return new Prefabs
 			{
 				bigWinPrefab = Prefab(bigWin.gameObject),
@@ -109,7 +112,7 @@ namespace PlayerHost
 				levelUpPrefab = Prefab(Sprite("LevelUp", null, "levelUp").gameObject),
 				levelXPPin = Prefab(xpPin.gameObject),
 				levelXPPinParticle = Prefab(Obj("LevelXPPinParticle")),
-				modalPrefab = Prefab(Obj("Modal")),
+				modalPrefab = Prefab(modal),
 				reelPrefab = Prefab(Obj("Reel")),
 				scatterWinPrefab = Prefab(Sprite("ScatterWin", null, "scatterWin").gameObject),
 				slotPanelLinePrefab = Prefab(Add<tk2dTiledSprite>(Obj("SlotPanelLine"), s => s.SetSprite("panel_line")).gameObject),

@@ -237,6 +237,7 @@ namespace UnityEngine
 		{
 			foreach (var obj in destroyQueue.ToList())
 			{
+				if (obj.destroyed) continue;	// destroyed already this frame (twice queued, or with its object): as Unity, nothing more to do
 				if (obj is GameObject g)
 				{
 					foreach (var each in g.Walk().ToList()) { each.destroyed = true; foreach (var c in each.components) { (c as AudioSource)?.Stop(); c.destroyed = true; } }
