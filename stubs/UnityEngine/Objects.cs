@@ -24,8 +24,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) => Engine.Instantiate(original, Vector3.zero, false);
 		public static void Destroy(Object obj) => Engine.Destroy(obj);
 		public static void Destroy(Object obj, float t) => Engine.Destroy(obj);
-		public static void DestroyImmediate(Object obj) => Engine.Destroy(obj);
-		public static void DontDestroyOnLoad(Object obj) { }
 		public static Object FindObjectOfType(Type type) => Engine.LiveObjects().SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 	}
@@ -96,7 +94,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true);
 		public Collider collider => GetComponent<Collider>();
 		public AudioSource audio => GetComponent<AudioSource>();
-		public Renderer renderer => GetComponent<Renderer>();
 
 		public static GameObject Find(string name) => Engine.Find(name);
 	}
@@ -109,7 +106,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public Collider collider => gameObject.collider;
 		public AudioSource audio => gameObject.audio;
-		public Renderer renderer => gameObject.renderer;
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 		public Component GetComponent(string typeName) => gameObject.GetComponent(typeName);
@@ -163,10 +159,8 @@ namespace UnityEngine
 			get => new Vector3(Mathf.Repeat(euler.x, 360), Mathf.Repeat(euler.y, 360), Mathf.Repeat(euler.z, 360));
 			set => euler = value;
 		}
-		public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
 		public Quaternion rotation { get => Quaternion.identity; set { } }
 		public Transform root => parentField == null ? this : parentField.root;
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public Transform Find(string path)
 		{
@@ -178,7 +172,6 @@ namespace UnityEngine
 			}
 			return current;
 		}
-		public void Translate(Vector3 v) => localPosition += v;
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 	}
 
@@ -194,12 +187,10 @@ namespace UnityEngine
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName, null, false), methodName);
 		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 	}
 
 	public class Collider : Component { public bool enabled = true; }
 	public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; }
-	public class Renderer : Component { public bool enabled = true; public Material material; }
 	public class Material : Object { }
 	public class AudioClip : Object { public AudioClip(string name) { this.name = name; } public AudioClip() { } }
 

@@ -41,7 +41,6 @@ namespace UnityEngine
 			Output?.Invoke(line);
 		}
 		public static void Log(object message) => Write("log", message?.ToString() ?? "Null");
-		public static void LogWarning(object message) => Write("warning", message?.ToString());
 		public static void LogError(object message) => Write("error", message?.ToString());
 		public static void LogException(Exception e) => Write("exception", e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => !l.StartsWith("at System.")));
 	}
@@ -58,7 +57,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => values[key] = value;
 		public static void SetString(string key, string value) => values[key] = value;
 		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) => values.Remove(key);
 		public static void DeleteAll() => values.Clear();
 		public static void Save() { if (FilePath != null) SaveTo(FilePath); }
 
@@ -88,12 +86,11 @@ namespace UnityEngine
 		public static void Press(KeyCode key) => pending.Add(key);
 		internal static void BeginFrame() { pressed = pending; pending = new HashSet<KeyCode>(); }
 		internal static void Reset() { pressed.Clear(); pending.Clear(); }
-		public static bool GetKey(KeyCode key) => pressed.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => pressed.Contains(key);
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int SystemSetting = -2; }
 
 	public static class Screen
 	{
@@ -103,7 +100,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string loadedLevelName => Engine.CurrentScene;
 		public static void LoadLevel(string name) => Engine.RequestScene(name);
 		public static void LoadLevel(int index) => Engine.RequestScene(index);
 		public static void OpenURL(string url) => Debug.Write("url", url);

@@ -18,38 +18,22 @@ namespace Vectrosity
 		public string name;
 		/// The very array given to the constructor: the game moves its points, then calls Draw.
 		public Vector3[] points3;
-		public Material material;
-		public float lineWidth;
-		public LineType lineType;
-		public Joins joins;
 		public bool active = true;
 		public Color color { get; private set; } = Color.white;
-		/// How many times Draw was called, and a copy of the points as last drawn.
-		public int drawCount;
-		public Vector3[] drawnPoints = new Vector3[0];
-		public int drawnPointCount => drawnPoints.Length;
 
 		public VectorLine(string name, Vector3[] points, Material material, float width, LineType lineType, Joins joins)
 		{
 			this.name = name;
 			points3 = points;
-			this.material = material;
-			lineWidth = width;
-			this.lineType = lineType;
-			this.joins = joins;
 			lines.Add(this);
 		}
 
 		public void SetColor(Color color) { this.color = color; }
 
-		public void Draw()
-		{
-			drawCount++;
-			drawnPoints = points3 == null ? new Vector3[0] : (Vector3[])points3.Clone();
-		}
+		/// Nothing is rendered here: the host prints the points the line holds.
+		public void Draw() { }
 
 		public static void SetCamera() { }
-		public static void SetCamera(Camera camera) { }
 
 		/// Removes the line from the live list and clears the caller's reference (null is fine).
 		public static void Destroy(ref VectorLine line)

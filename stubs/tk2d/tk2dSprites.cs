@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class tk2dSpriteCollectionData : Object
 {
-	public tk2dSpriteCollectionData() { }
-	public tk2dSpriteCollectionData(string name) { this.name = name; }
 }
 
 public class tk2dBaseSprite : MonoBehaviour
@@ -12,15 +10,11 @@ public class tk2dBaseSprite : MonoBehaviour
 	public Color color = Color.white;
 	/// Name of the sprite shown (a sprite id is kept as its number text); the host prints it.
 	public string spriteName;
-	public tk2dSpriteCollectionData Collection;
-	/// Size reported by GetBounds (local space, centred on the object).
-	public Vector3 boundsSize = new Vector3(1, 1, 0);
 
 	public void SetSprite(string name) { spriteName = name; }
 	public void SetSprite(int spriteId) { spriteName = spriteId.ToString(); }
-	public void SetSprite(tk2dSpriteCollectionData collection, string name) { Collection = collection; spriteName = name; }
-	public void SetSprite(tk2dSpriteCollectionData collection, int spriteId) { Collection = collection; spriteName = spriteId.ToString(); }
-	public virtual Bounds GetBounds() => new Bounds(Vector3.zero, boundsSize);
+	public void SetSprite(tk2dSpriteCollectionData collection, string name) { spriteName = name; }
+	public virtual Bounds GetBounds() => new Bounds(Vector3.zero, new Vector3(1, 1, 0));
 }
 
 public class tk2dSprite : tk2dBaseSprite { }

@@ -6,18 +6,16 @@ public class tk2dTextMesh : MonoBehaviour
 	public string text = "";
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
-	public void Commit() { }
 }
 
 public class tk2dCamera : MonoBehaviour { }
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	/// Name of the clip last played (kept after Stop); the host prints it.
+	/// Name of the clip playing, none after Stop.
 	public string clipName;
-	public bool Playing { get; private set; }
-	public void Play(string name) { clipName = name; Playing = true; }
-	public void Stop() { Playing = false; }
+	public void Play(string name) { clipName = name; }
+	public void Stop() { clipName = null; }
 }
 
 public class tk2dUIProgressBar : MonoBehaviour
@@ -45,7 +43,6 @@ public class tk2dUIItem : MonoBehaviour
 	public string SendMessageOnUpMethodName = "";
 	public string SendMessageOnClickMethodName = "";
 	public bool isPressed { get; private set; }
-	public bool IsPressed => isPressed;
 
 	/// Whether a touch can reach it: its object is active in the hierarchy and has an enabled collider.
 	public bool CanPress
@@ -74,14 +71,6 @@ public class tk2dUIItem : MonoBehaviour
 		isPressed = false;
 		if (CanPress) Send(SendMessageOnUpMethodName);
 		if (CanPress) Send(SendMessageOnClickMethodName);
-	}
-
-	/// Host side: Press then Release; false when it can't be touched.
-	public bool Click()
-	{
-		if (!Press()) return false;
-		Release();
-		return true;
 	}
 
 	void Send(string method)
