@@ -14,8 +14,6 @@ public partial class GameGUI : MonoBehaviour
 
 	public static void EnableButton(GameObject go, bool enable)
 	{
-		if (!go || !go.collider)
-			return;
 		go.collider.enabled = enable;
 	}
 }

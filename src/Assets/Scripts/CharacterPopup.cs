@@ -20,12 +20,7 @@ public class CharacterPopup : MonoBehaviour
 	{
 		if (string.IsNullOrEmpty(line))
 			yield break;
-		GameObject go = GameObject.Find("_GameManager");
-		if (!go)
-			yield break;
-		GameGUI gameGUI = (GameGUI)go.GetComponent(typeof(GameGUI));
-		if (!gameGUI)
-			yield break;
+		GameGUI gameGUI = (GameGUI)GameObject.Find("_GameManager").GetComponent(typeof(GameGUI));
 		yield return gameGUI.StartCoroutine(gameGUI.SplashText(gameGUI.root, line, 2, 0.6, new Vector3(0, -200, -6), false));
 	}
 }

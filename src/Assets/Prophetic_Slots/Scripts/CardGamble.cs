@@ -21,25 +21,20 @@ public class CardGamble : MonoBehaviour
 
 	private IEnumerator Pick(bool red)
 	{
-		if (picked || !gameManager)
+		if (picked)
 			yield break;
 		picked = true;
 		bool cardIsRed = Random.Range(0, 2) == 0;
-		if (card)
-			card.SetSprite(cardIsRed ? "card_red" : "card_black");
+		card.SetSprite(cardIsRed ? "card_red" : "card_black");
 		float lastWin = gameManager.player.lastWin;
 		GeneralGUI generalGUI = (GeneralGUI)gameManager.GetComponent(typeof(GeneralGUI));
 		if (red == cardIsRed)
 		{
 			gameManager.AdjustGold(2 * lastWin);
-			if (generalGUI)
-				generalGUI.StartCoroutine(generalGUI.ShowMessage("YOU DOUBLED YOUR WIN!", "You've just won " + (2 * lastWin).ToString("n2") + " coins!", true));
+			generalGUI.StartCoroutine(generalGUI.ShowMessage("YOU DOUBLED YOUR WIN!", "You've just won " + (2 * lastWin).ToString("n2") + " coins!", true));
 		}
 		else
-		{
-			if (generalGUI)
-				generalGUI.StartCoroutine(generalGUI.ShowMessage("YOU LOST THE GAMBLE", "Better luck next time!", false));
-		}
+			generalGUI.StartCoroutine(generalGUI.ShowMessage("YOU LOST THE GAMBLE", "Better luck next time!", false));
 		yield return new WaitForSeconds(closeDelay);
 		Destroy(gameObject);
 	}

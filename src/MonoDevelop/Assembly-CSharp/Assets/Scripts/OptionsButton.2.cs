@@ -4,7 +4,6 @@ public partial class OptionsButton : MonoBehaviour
 {
 	public void DisableButton()
 	{
-		if (collider)
-			collider.enabled = false;
+		collider.enabled = false;
 	}
 }
