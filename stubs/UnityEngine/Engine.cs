@@ -268,8 +268,7 @@ namespace UnityEngine
 		// ---- instantiate ----
 		internal static Object Instantiate(Object original, Vector3 position, bool usePosition)
 		{
-			if (original is Component comp) { var copy = (GameObject)Instantiate(comp.gameObject, position, usePosition); return copy.components[comp.gameObject.components.IndexOf(comp)]; }
-			if (!(original is GameObject source)) { var o = (Object)Activator.CreateInstance(original.GetType()); o.name = original.name; return o; }
+			var source = (GameObject)original;
 			var map = new Dictionary<object, object>();
 			var clone = CopyHierarchy(source, null, map);
 			clone.name = source.name + "(Clone)";
