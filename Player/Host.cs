@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -70,10 +71,12 @@ namespace PlayerHost
 		{
 			int at = path.LastIndexOf('#'), nth = 1;
 			if (at > 0 && int.TryParse(path.Substring(at + 1), out nth)) path = path.Substring(0, at); else nth = 1;
-			return Engine.Roots().SelectMany(r => r.GetComponentsInChildren(typeof(Transform)))
-				.Select(t => t.gameObject).Where(g => Engine.PathOf(g) == path || Engine.PathOf(g).EndsWith("/" + path))
+			return Objects().Where(g => Engine.PathOf(g) == path || Engine.PathOf(g).EndsWith("/" + path))
 				.OrderBy(g => g.activeInHierarchy ? 0 : 1).ThenBy(g => g.collider && g.collider.enabled ? 0 : 1).Skip(nth - 1).FirstOrDefault();
 		}
+
+		/// Every scene object, in hierarchy order.
+		static IEnumerable<GameObject> Objects() => Engine.Roots().SelectMany(r => r.GetComponentsInChildren(typeof(Transform))).Select(t => t.gameObject);
 
 		static void Press(string path, float seconds)
 		{
@@ -90,7 +93,7 @@ namespace PlayerHost
 
 		static void Show()
 		{
-			foreach (var g in Engine.Roots().SelectMany(r => r.GetComponentsInChildren(typeof(Transform))).Select(t => t.gameObject).Where(g => g.activeInHierarchy))
+			foreach (var g in Objects().Where(g => g.activeInHierarchy))
 			{
 				var text = g.GetComponent<tk2dTextMesh>();
 				if (text) Say($"text {Engine.PathOf(g)}: {text.text?.Replace("\n", "\\n")}");

@@ -118,7 +118,7 @@ namespace UnityEngine
 			routines.RemoveAll(r => gone.Contains(r.owner.gameObject));
 		}
 
-		static List<MonoBehaviour> Behaviours() => all.Where(g => !g.destroyed && !g.isAsset && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+		static List<MonoBehaviour> Behaviours() => LiveObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 		static bool Runs(MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.awoken && mb.gameObject.activeInHierarchy && !mb.gameObject.isAsset;
 
 		/// One frame: time, Start, FixedUpdate, Update, coroutines, end of frame, destroys, scene switch.
