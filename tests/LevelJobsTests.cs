@@ -166,6 +166,7 @@ public class LevelJobsTests
 		Play.Do("wait 5.1");
 		Assert.False(old);
 		Assert.Equal(2, reel2.slots.Count(s => s.sprite == "anchor" && s.trans && s.trans.name == "Slot(Clone)"));
+		Assert.NotSame(reel2.slots[0].trans, reel2.slots[1].trans);	// each copy keeps its own slot
 		gm.ResetReel(reel2);
 		Assert.Empty(reel2.slots);
 		Play.NoExceptions();

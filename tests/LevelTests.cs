@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Vectrosity;
@@ -52,11 +53,16 @@ public class LevelTests
 		float pay = paid.Sum(p => p.finalResults[0].totalMultiplier) * gm.betPerLine * gm.payoutRatio;
 		Assert.Equal(pay, gm.player.lastWin, 3);
 		Assert.Equal(500 - 25 + pay, PlayerPrefs.GetFloat("Player_Cash"), 3);
+		Assert.Equal(500 + pay, PlayerPrefs.GetFloat("Player_AllTimeCash"), 3);	// the win, not the new balance
 		Assert.Equal("YOU'VE WON $" + pay.ToString("n2"), Play.Text("MessagePanel/Panel/Text"));
 		Play.Do("wait 3");
 		Assert.StartsWith("LINE " + (gm.paylines.IndexOf(paid[0]) + 1) + " PAID $", Play.Text("MessagePanel/Panel/Text"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Level1Games_Won"));
 		Assert.True(PlayerPrefs.GetInt("Player_XP") > 0);
+		var anchor = gm.slotsConfig.Find(c => c.sprite == "anchor");	// a later result with a higher multiplier takes the line
+		gm.paylines[0].finalResults = new List<FinalResult> { new FinalResult { slot = anchor, quantity = 3 }, new FinalResult { slot = anchor, quantity = 4, totalMultiplier = 1 } };
+		gm.StartCoroutine(gm.AnalyzeResults());
+		Assert.Equal(4, gm.paylines[0].finalResults[0].quantity);
 		Play.NoExceptions();
 	}
 
@@ -103,6 +109,12 @@ public class LevelTests
 		int played = PlayerPrefs.GetInt("Games_Played");
 		Play.Do("wait 5");
 		Assert.Equal(played, PlayerPrefs.GetInt("Games_Played"));
+		Play.NoExceptions();
+
+		EnterLevel1(87, Rich, "float Player_Cash 5000");	// five of a kind on the second line of the first auto spin
+		Play.Do("hold SpinButton 0.6", "wait 8");
+		Assert.Equal(1, PlayerPrefs.GetInt("Player_FiveOfAKind"));
+		Assert.False(Game.autoSpin);
 		Play.NoExceptions();
 	}
 

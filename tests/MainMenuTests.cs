@@ -131,6 +131,9 @@ public class MainMenuTests
 		Assert.Equal(0, Y("SkipBonusWindow"));
 		Play.Do("click Skip", "wait 0.5");
 		Assert.Equal((34, "READY!"), (PlayerPrefs.GetInt("Player_Gems"), Play.Text("TimeCounter")));
+		PlayerHost.Host.Quit();
+		Play.Start(File.ReadAllLines(PlayerPrefs.FilePath));	// the skipped wait stays skipped after a restart
+		Assert.Equal("READY!", Play.Text("TimeCounter"));
 		Play.NoExceptions();
 
 		Play.Start("int Player_Gems 3", "string SpecialBonusTimer " + DateTime.Now.ToBinary(), "int SpecialBonusInADay 3");
@@ -215,6 +218,13 @@ public class MainMenuTests
 		Assert.NotNull(Play.Find("Message(Clone)"));
 		Play.Do("key Escape");
 		Assert.Null(Play.Find("Message(Clone)"));
+		Play.NoExceptions();
+
+		Play.Start();
+		iPhoneSettings.internetReachability = iPhoneNetworkReachability.ReachableViaCarrierDataNetwork;	// online on mobile data
+		Play.Do("click BuyCoins", "wait 0.5");
+		Assert.Null(Play.Find("Message(Clone)"));
+		Assert.Equal(0, Y("InAppsMenu"));
 		Play.NoExceptions();
 	}
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -23,5 +24,14 @@ public class RulesTests
 		Assert.Equal(150, gm.CalculateNextLevelExperience(1));
 		Assert.Equal(4800, gm.CalculateNextLevelExperience(5));
 		Assert.Equal(972000000, gm.CalculateNextLevelExperience(60));
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");	// a comma decimal separator
+		try
+		{
+			gm.player.level = 14;
+			gm.GetLevelStats(true);
+			Assert.Equal(10.5f, gm.player.XPMultiplier);
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 }

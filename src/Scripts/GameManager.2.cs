@@ -388,9 +388,12 @@ public partial class GameManager : MonoBehaviour
 				}
 				StartCoroutine(gameGUI.SplashText(transform, amtPaidString, 1.5f, 1, new Vector3(0, 0, -6), true));
 			}
-			if (payline.fiveOfAKind)
+			for (int i = 0; i < bettingLines; i++)
 			{
-				yield return StartCoroutine(FiveOfAKind(payline));
+				if (paylines[i].fiveOfAKind)
+				{
+					yield return StartCoroutine(FiveOfAKind(paylines[i]));
+				}
 			}
 			yield return StartCoroutine(DrawLines());
 			StartCoroutine(FadeOutReelScreen());

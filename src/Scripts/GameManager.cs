@@ -368,7 +368,7 @@ public partial class GameManager : MonoBehaviour {
 				}
 				
 				FinalResult validFinalResult = payline.finalResults[0];
-				foreach (FinalResult finalResult in payline.finalResults) {
+				foreach (FinalResult finalResult in payline.finalResults.ToArray()) {
 					if (finalResult.quantity == 5) payline.fiveOfAKind = true;
 					
 					if (finalResult.totalMultiplier > validFinalResult.totalMultiplier) {

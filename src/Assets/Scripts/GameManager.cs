@@ -123,14 +123,14 @@ public partial class GameManager : MonoBehaviour
         var xps = new List<float>();
         for (var i = 0; i < splitXp.Length; i++)
         {
-            xps.Add(float.Parse(splitXp[i]));
+            xps.Add(float.Parse(splitXp[i], System.Globalization.CultureInfo.InvariantCulture));
         }
 
         var splitMult = multiplierStrings.Split(new[] { ", " }, StringSplitOptions.RemoveEmptyEntries);
         var mults = new List<float>();
         for (var i = 0; i < splitMult.Length; i++)
         {
-            mults.Add(float.Parse(splitMult[i]));
+            mults.Add(float.Parse(splitMult[i], System.Globalization.CultureInfo.InvariantCulture));
         }
 
         if (player.level < mults.Count - 1)
@@ -199,7 +199,7 @@ public partial class GameManager : MonoBehaviour
 			foreach (Payline payline in paylines) {
 				if (payline.finalResults.Count > 0) {
 					var validFinalResult = payline.finalResults [0];
-					foreach (FinalResult finalResult in payline.finalResults) {
+					foreach (FinalResult finalResult in payline.finalResults.ToArray()) {
 						if(finalResult.totalMultiplier > validFinalResult.totalMultiplier){
 							validFinalResult = finalResult;
 							payline.finalResults [0] = finalResult;

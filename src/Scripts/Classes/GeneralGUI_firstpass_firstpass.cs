@@ -276,7 +276,7 @@ public class GeneralGUI : MonoBehaviour{
 	
 	public virtual bool CheckForInternet (bool displayError) {
 		bool connected = false;
-		if (iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaWiFiNetwork)
+		if (iPhoneSettings.internetReachability != iPhoneNetworkReachability.NotReachable)
 		connected = true;
 		if (!connected) {
 			if (displayError)

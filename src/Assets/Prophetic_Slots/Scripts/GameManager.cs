@@ -184,7 +184,7 @@ public partial class GameManager : MonoBehaviour
         gameGUI.UpdateLabels();
         if (gold > 0)
         {
-            player.allTimeCash += preAddObject;
+            player.allTimeCash += gold;
             SavePlayerInfo("AllTimeCash", player.allTimeCash);
             gameGUI.currentCashLabel.transform.localScale = new Vector3(0.9f, 0.9f, (float)1);
             iTween.ScaleTo((GameObject)gameGUI.currentCashLabel.gameObject,new Hashtable() {{ "scale",new Vector3(1, 1, 1) }, { "easeType","easeOutBounce" }});

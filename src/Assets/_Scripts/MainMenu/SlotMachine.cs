@@ -284,6 +284,7 @@ public class SlotMachine : MonoBehaviour {
 		if(PlayerPrefs.GetInt("Player_Gems") >= 4){
 			PlayerPrefs.SetInt("Player_Gems", PlayerPrefs.GetInt("Player_Gems") - 4);
 			nextSpinTime = DateTime.Now;
+			PlayerPrefs.SetString("NextSpinTime", nextSpinTime.ToBinary().ToString());
 			mainMenu.UpdateLabels();
 			generalGUI.CloseActiveInterface();
 			progressBar.Value = 1f;

@@ -58,7 +58,7 @@ public class Reel : MonoBehaviour
 			SlotSetup slotSetup = reelSetup[i];
 			for(int z = 0; z < slotSetup.quantity; z++)
 			{
-				slots.Add(slotSetup.slot);
+				slots.Add(new Slot { sprite = slotSetup.slot.sprite, slotCategory = slotSetup.slot.slotCategory, multipliers = slotSetup.slot.multipliers, strength = slotSetup.slot.strength, slotId = slotSetup.slot.slotId });
 			}
 		}
 	}
