@@ -111,7 +111,7 @@ public class LevelTests
 		Assert.Equal(played, PlayerPrefs.GetInt("Games_Played"));
 		Play.NoExceptions();
 
-		EnterLevel1(87, Rich, "float Player_Cash 5000");	// five of a kind on the second line of the first auto spin
+		EnterLevel1(87, Rich, "float Player_Cash 5000");	// five of a kind on a line before the last in the first auto spin
 		Play.Do("hold SpinButton 0.6", "wait 8");
 		Assert.Equal(1, PlayerPrefs.GetInt("Player_FiveOfAKind"));
 		Assert.False(Game.autoSpin);
