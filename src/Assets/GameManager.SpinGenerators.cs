@@ -8,9 +8,9 @@ using UnityScript.Lang;
 using Vectrosity;
 public partial class GameManager : MonoBehaviour
 {
-    internal sealed partial class bi : GenericGenerator<WaitForSeconds>
+    internal sealed partial class StartSpinningGenerator : GenericGenerator<WaitForSeconds>
     {
-        internal sealed partial class bj : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+        internal sealed partial class StartSpinningEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
         {
             public override bool MoveNext()
             {
@@ -19,11 +19,11 @@ public partial class GameManager : MonoBehaviour
                     case 1:
                         return false;
                     case 2:
-                        this.rn = this.rv.transform.position.y - 10f;
-                        this.ro = this.rv.transform.position;
-                        this.ro.y = this.rn;
-                        this.rv.transform.position = this.ro;
-                        this.rl = false;
+                        this.droppedY = this.reel.transform.position.y - 10f;
+                        this.droppedPosition = this.reel.transform.position;
+                        this.droppedPosition.y = this.droppedY;
+                        this.reel.transform.position = this.droppedPosition;
+                        this.lastStep = false;
                         break;
                     case 3:
                         break;
@@ -32,82 +32,82 @@ public partial class GameManager : MonoBehaviour
                         {
                             UnityEngine.Object.Destroy(GameObject.Find("CoinFalling(Clone)"));
                         }
-                        this.ri = 0.3f;
-                        this.rv.targetDistance = (this.rv.rolls * this.rw.graphics.slotDimensions.y) * this.rw.graphics.globalSize;
-                        this.rj = 0;
-                        this.rk = 70;
-                        this.rv.slotsMoved = 0;
-                        this.rv.results = new System.Collections.Generic.List<Slot>();
+                        this.startingTime = 0.3f;
+                        this.reel.targetDistance = (this.reel.rolls * this.owner.graphics.slotDimensions.y) * this.owner.graphics.globalSize;
+                        this.distance = 0;
+                        this.speed = 70;
+                        this.reel.slotsMoved = 0;
+                        this.reel.results = new System.Collections.Generic.List<Slot>();
                         Hash moveArgs = new Hash();
                         moveArgs.Add("amount", new Vector3(0f, 10f, 0f));
-                        moveArgs.Add("time", this.ri);
+                        moveArgs.Add("time", this.startingTime);
                         moveArgs.Add("easetype", "easeOutCirc");
-                        iTween.MoveBy(this.rv.gameObject, moveArgs);
-                        return Yield(2, new WaitForSeconds(this.ri));
+                        iTween.MoveBy(this.reel.gameObject, moveArgs);
+                        return Yield(2, new WaitForSeconds(this.startingTime));
                 }
-                if (this.rj < this.rv.targetDistance)
+                if (this.distance < this.reel.targetDistance)
                 {
-                    if ((this.rv.targetDistance - this.rj) < this.rk)
+                    if ((this.reel.targetDistance - this.distance) < this.speed)
                     {
-                        this.rk = this.rv.targetDistance - this.rj;
-                        this.rl = true;
-                        this.rp = this.rv.transform.position.y - this.rk;
-                        this.rq = this.rv.transform.position;
-                        this.rq.y = this.rp;
-                        this.rv.transform.position = this.rq;
-                        this.rj += this.rk;
+                        this.speed = this.reel.targetDistance - this.distance;
+                        this.lastStep = true;
+                        this.lastStepY = this.reel.transform.position.y - this.speed;
+                        this.lastStepPosition = this.reel.transform.position;
+                        this.lastStepPosition.y = this.lastStepY;
+                        this.reel.transform.position = this.lastStepPosition;
+                        this.distance += this.speed;
                     }
                     else
                     {
-                        this.rr = this.rv.transform.position.y - this.rk;
-                        this.rs = this.rv.transform.position;
-                        this.rs.y = this.rr;
-                        this.rv.transform.position = this.rs;
-                        this.rj += this.rk;
+                        this.stepY = this.reel.transform.position.y - this.speed;
+                        this.stepPosition = this.reel.transform.position;
+                        this.stepPosition.y = this.stepY;
+                        this.reel.transform.position = this.stepPosition;
+                        this.distance += this.speed;
                     }
-                    if ((this.rv.nextSlot.trans.position.y <= (this.rv.startPositionY - ((this.rw.linesAmount - 0.25f) * this.rw.graphics.slotDimensions.y * this.rw.graphics.globalSize))))
+                    if ((this.reel.nextSlot.trans.position.y <= (this.reel.startPositionY - ((this.owner.linesAmount - 0.25f) * this.owner.graphics.slotDimensions.y * this.owner.graphics.globalSize))))
                     {
-                        this.rt = this.rv.nextSlot.trans.localPosition.y + (this.rv.slots.Count * this.rw.graphics.slotDimensions.y);
-                        this.ru = this.rv.nextSlot.trans.localPosition;
-                        this.ru.y = this.rt;
-                        this.rv.nextSlot.trans.localPosition = this.ru;
-                        if (this.rv.nextSlotIndex > 0)
+                        this.wrappedY = this.reel.nextSlot.trans.localPosition.y + (this.reel.slots.Count * this.owner.graphics.slotDimensions.y);
+                        this.wrappedPosition = this.reel.nextSlot.trans.localPosition;
+                        this.wrappedPosition.y = this.wrappedY;
+                        this.reel.nextSlot.trans.localPosition = this.wrappedPosition;
+                        if (this.reel.nextSlotIndex > 0)
                         {
-                            this.rv.nextSlotIndex--;
+                            this.reel.nextSlotIndex--;
                         }
                         else
                         {
-                            this.rv.nextSlotIndex = this.rv.slots.Count - 1;
+                            this.reel.nextSlotIndex = this.reel.slots.Count - 1;
                         }
-                        this.rv.nextSlot = this.rv.slots[this.rv.nextSlotIndex];
+                        this.reel.nextSlot = this.reel.slots[this.reel.nextSlotIndex];
                     }
                     return Yield(3, new WaitForSeconds(0.01f));
                 }
-                this.rm = this.rw.linesAmount - 1;
-                while (this.rm >= 0)
+                this.lineIndex = this.owner.linesAmount - 1;
+                while (this.lineIndex >= 0)
                 {
-                    if (((this.rv.nextSlotIndex - this.rm) >= 0))
+                    if (((this.reel.nextSlotIndex - this.lineIndex) >= 0))
                     {
-                        this.rv.results.Add(this.rv.slots[this.rv.nextSlotIndex - this.rm]);
+                        this.reel.results.Add(this.reel.slots[this.reel.nextSlotIndex - this.lineIndex]);
                     }
                     else
                     {
-                        this.rv.results.Add(this.rv.slots[(this.rv.slots.Count + this.rv.nextSlotIndex) - this.rm]);
+                        this.reel.results.Add(this.reel.slots[(this.reel.slots.Count + this.reel.nextSlotIndex) - this.lineIndex]);
                     }
-                    this.rm--;
+                    this.lineIndex--;
                 }
-                this.rw.StartCoroutine_Auto(this.rw.StopSpin(this.rv));
+                this.owner.StartCoroutine_Auto(this.owner.StopSpin(this.reel));
                 YieldDefault(1);
                 return false;
             }
         }
     }
     [Serializable]
-    internal sealed class bk : GenericGenerator<WaitForSeconds>
+    internal sealed class StopSpinGenerator : GenericGenerator<WaitForSeconds>
     {
         internal Reel reel;
         internal GameManager owner;
-        public bk(Reel reel, GameManager self_)
+        public StopSpinGenerator(Reel reel, GameManager self_)
         {
             this.reel = reel;
             this.owner = self_;
@@ -115,11 +115,11 @@ public partial class GameManager : MonoBehaviour
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new bl(this.reel, this.owner);
+            return new StopSpinEnumerator(this.reel, this.owner);
         }
 
         [Serializable]
-        internal sealed class bl : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+        internal sealed class StopSpinEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
         {
             internal Slot scatterSlot;
             internal IEnumerator scatterEnumerator;
@@ -139,7 +139,7 @@ public partial class GameManager : MonoBehaviour
             internal Vector3 reelLocalPosition;
             internal Reel reel;
             internal GameManager owner;
-            public bl(Reel reel, GameManager self_)
+            public StopSpinEnumerator(Reel reel, GameManager self_)
             {
                 this.reel = reel;
                 this.owner = self_;
@@ -236,21 +236,21 @@ public partial class GameManager : MonoBehaviour
         }
     }
     [Serializable]
-    internal sealed class bq : GenericGenerator<YieldInstruction>
+    internal sealed class AnimateWinningSlotsGenerator : GenericGenerator<YieldInstruction>
     {
         internal GameManager owner;
-        public bq(GameManager self_)
+        public AnimateWinningSlotsGenerator(GameManager self_)
         {
             this.owner = self_;
         }
 
         public override IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new br(this.owner);
+            return new AnimateWinningSlotsEnumerator(this.owner);
         }
 
         [Serializable]
-        internal sealed class br : GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
+        internal sealed class AnimateWinningSlotsEnumerator : GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
         {
             internal float winAmount;
             internal string winText;
@@ -279,7 +279,7 @@ public partial class GameManager : MonoBehaviour
             internal int instanceZ;
             internal Vector3 instancePosition;
             internal GameManager owner;
-            public br(GameManager self_)
+            public AnimateWinningSlotsEnumerator(GameManager self_)
             {
                 this.owner = self_;
             }
@@ -699,24 +699,24 @@ public partial class GameManager : MonoBehaviour
         }
     }
     [Serializable]
-    internal sealed class bt : GenericGenerator<YieldInstruction>
+    internal sealed class AutoSpinGenerator : GenericGenerator<YieldInstruction>
     {
         internal GameManager owner;
-        public bt(GameManager self_)
+        public AutoSpinGenerator(GameManager self_)
         {
             this.owner = self_;
         }
 
         public override IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new bu(this.owner);
+            return new AutoSpinEnumerator(this.owner);
         }
 
         [Serializable]
-        internal sealed class bu : GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
+        internal sealed class AutoSpinEnumerator : GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
         {
             internal GameManager owner;
-            public bu(GameManager self_)
+            public AutoSpinEnumerator(GameManager self_)
             {
                 this.owner = self_;
             }
@@ -755,26 +755,26 @@ public partial class GameManager : MonoBehaviour
         }
     }
     [Serializable]
-    internal sealed partial class bv : GenericGenerator<object>
+    internal sealed partial class StopAutoSpinGenerator : GenericGenerator<object>
     {
-        internal GameManager uk;
-        public bv(GameManager self_)
+        internal GameManager owner;
+        public StopAutoSpinGenerator(GameManager self_)
         {
-            this.uk = self_;
+            this.owner = self_;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new bw(this.uk);
+            return new StopAutoSpinEnumerator(this.owner);
         }
 
         [Serializable]
-        internal sealed partial class bw : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed partial class StopAutoSpinEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
-            internal GameManager ul;
-            public bw(GameManager self_)
+            internal GameManager owner;
+            public StopAutoSpinEnumerator(GameManager self_)
             {
-                this.ul = self_;
+                this.owner = self_;
             }
         }
     }

@@ -6,9 +6,9 @@ using UnityEngine;
 
 public partial class GameManager : MonoBehaviour
 {
-	internal sealed partial class bv : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class StopAutoSpinGenerator : Boo.Lang.GenericGenerator<object>
 	{
-		internal sealed partial class bw : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed partial class StopAutoSpinEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			public override bool MoveNext()
 			{
@@ -19,14 +19,14 @@ public partial class GameManager : MonoBehaviour
 				bool waitForResults = _state == 2;
 				if (!waitForResults)
 				{
-					ul.gameGUI.autoSpinMessage.SetSprite("autospin_hold");
-					((tk2dSprite)ul.gameGUI.spinButton.GetComponent(typeof(tk2dSprite))).SetSprite("spin_button_off");
-					((tk2dUIItem)ul.gameGUI.spinButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnClickMethodName = string.Empty;
-					ul.autoSpin = false;
-					ul.gameGUI.DisableButton(ul.gameGUI.spinButton.gameObject);
-					if (ul.spinning <= 0)
+					owner.gameGUI.autoSpinMessage.SetSprite("autospin_hold");
+					((tk2dSprite)owner.gameGUI.spinButton.GetComponent(typeof(tk2dSprite))).SetSprite("spin_button_off");
+					((tk2dUIItem)owner.gameGUI.spinButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnClickMethodName = string.Empty;
+					owner.autoSpin = false;
+					owner.gameGUI.DisableButton(owner.gameGUI.spinButton.gameObject);
+					if (owner.spinning <= 0)
 					{
-						ul.gameGUI.EnableGUIButtons();
+						owner.gameGUI.EnableGUIButtons();
 					}
 					else
 					{
@@ -35,17 +35,17 @@ public partial class GameManager : MonoBehaviour
 				}
 				if (waitForResults)
 				{
-					if (ul.spinning > 0 && ul.showingResults)
+					if (owner.spinning > 0 && owner.showingResults)
 					{
 						return YieldDefault(2);
 					}
-					if (!ul.bonusRound)
+					if (!owner.bonusRound)
 					{
-						ul.gameGUI.EnableButton(ul.gameGUI.spinButton.gameObject);
+						owner.gameGUI.EnableButton(owner.gameGUI.spinButton.gameObject);
 					}
 				}
-				((tk2dUIItem)ul.gameGUI.spinButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnDownMethodName = "DownAutoSpin";
-				((tk2dUIItem)ul.gameGUI.spinButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnUpMethodName = "UpAutoSpin";
+				((tk2dUIItem)owner.gameGUI.spinButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnDownMethodName = "DownAutoSpin";
+				((tk2dUIItem)owner.gameGUI.spinButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnUpMethodName = "UpAutoSpin";
 				YieldDefault(1);
 				return false;
 			}

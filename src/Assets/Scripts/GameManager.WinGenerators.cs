@@ -8,12 +8,12 @@ using Boo.Lang.Runtime;
 
 public partial class GameManager : MonoBehaviour
 {
-    internal sealed partial class ax : GenericGenerator<WaitForSeconds>
+    internal sealed partial class BigWinGenerator : GenericGenerator<WaitForSeconds>
     {
         internal Win win;
         internal GameManager manager;
 
-        public ax(Win win, GameManager self_)
+        public BigWinGenerator(Win win, GameManager self_)
         {
             this.win = win;
             manager = self_;
@@ -21,22 +21,22 @@ public partial class GameManager : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ay(win, manager);
+            return new BigWinEnumerator(win, manager);
         }
 
-        internal sealed partial class ay : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class BigWinEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
-            internal GameObject pt;
-            internal tk2dSprite pu;
-            internal Transform pv;
-            internal Transform pw;
-            internal Win px;
-            internal GameManager py;
+            internal GameObject bigWinObject;
+            internal tk2dSprite bigWinSprite;
+            internal Transform leftStars;
+            internal Transform rightStars;
+            internal Win win;
+            internal GameManager manager;
 
-            public ay(Win win, GameManager self_)
+            public BigWinEnumerator(Win win, GameManager self_)
             {
-                px = win;
-                py = self_;
+                this.win = win;
+                manager = self_;
             }
 
             public override bool MoveNext()
@@ -44,61 +44,61 @@ public partial class GameManager : MonoBehaviour
                 switch (_state)
                 {
                     case 0:
-                        if (py.autoSpin) py.StartCoroutine_Auto(py.StopAutoSpin());
-                        pt = ((GameObject)(UnityEngine.Object)UnityEngine.Object.Instantiate(py.prefabs.bigWinPrefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity));
-                        pu = ((tk2dSprite)pt.GetComponent(typeof(tk2dSprite)));
-                        pv = ((Component)pu).transform.Find("L_Stars");
-                        pw = ((Component)pu).transform.Find("R_Stars");
-                        if (px == Win.MegaWin)
+                        if (manager.autoSpin) manager.StartCoroutine_Auto(manager.StopAutoSpin());
+                        bigWinObject = ((GameObject)(UnityEngine.Object)UnityEngine.Object.Instantiate(manager.prefabs.bigWinPrefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity));
+                        bigWinSprite = ((tk2dSprite)bigWinObject.GetComponent(typeof(tk2dSprite)));
+                        leftStars = ((Component)bigWinSprite).transform.Find("L_Stars");
+                        rightStars = ((Component)bigWinSprite).transform.Find("R_Stars");
+                        if (win == Win.MegaWin)
                         {
-                            ((tk2dBaseSprite)pu).SetSprite("megaWin");
-                            ((TweenPosition)((Component)pv).GetComponent(typeof(TweenPosition))).startPos.x = 0;
-                            ((TweenPosition)((Component)pw).GetComponent(typeof(TweenPosition))).startPos.x = 0;
-                            ((TweenPosition)((Component)pv).GetComponent(typeof(TweenPosition))).endPos.x = -540;
-                            ((TweenPosition)((Component)pw).GetComponent(typeof(TweenPosition))).endPos.x = 540;
-                            if (py.audioConfig.megaWinSFX && (PlayerPrefsX.GetBool("Sound")))
-                                UnityEngine.AudioSource.PlayClipAtPoint(py.audioConfig.megaWinSFX, ((Component)UnityEngine.Camera.main).transform.position);
+                            ((tk2dBaseSprite)bigWinSprite).SetSprite("megaWin");
+                            ((TweenPosition)((Component)leftStars).GetComponent(typeof(TweenPosition))).startPos.x = 0;
+                            ((TweenPosition)((Component)rightStars).GetComponent(typeof(TweenPosition))).startPos.x = 0;
+                            ((TweenPosition)((Component)leftStars).GetComponent(typeof(TweenPosition))).endPos.x = -540;
+                            ((TweenPosition)((Component)rightStars).GetComponent(typeof(TweenPosition))).endPos.x = 540;
+                            if (manager.audioConfig.megaWinSFX && (PlayerPrefsX.GetBool("Sound")))
+                                UnityEngine.AudioSource.PlayClipAtPoint(manager.audioConfig.megaWinSFX, ((Component)UnityEngine.Camera.main).transform.position);
                         }
-                        else if (px == Win.EpicWin)
+                        else if (win == Win.EpicWin)
                         {
-                            ((tk2dBaseSprite)pu).SetSprite("epicWin");
-                            ((TweenPosition)((Component)pv).GetComponent(typeof(TweenPosition))).startPos.x = 277;
-                            ((TweenPosition)((Component)pw).GetComponent(typeof(TweenPosition))).startPos.x = -277;
-                            ((TweenPosition)((Component)pv).GetComponent(typeof(TweenPosition))).endPos.x = -540;
-                            ((TweenPosition)((Component)pw).GetComponent(typeof(TweenPosition))).endPos.x = 540;
-                            if (py.audioConfig.epicWinSFX && (PlayerPrefsX.GetBool("Sound")))
-                                UnityEngine.AudioSource.PlayClipAtPoint(py.audioConfig.epicWinSFX, ((Component)UnityEngine.Camera.main).transform.position);
+                            ((tk2dBaseSprite)bigWinSprite).SetSprite("epicWin");
+                            ((TweenPosition)((Component)leftStars).GetComponent(typeof(TweenPosition))).startPos.x = 277;
+                            ((TweenPosition)((Component)rightStars).GetComponent(typeof(TweenPosition))).startPos.x = -277;
+                            ((TweenPosition)((Component)leftStars).GetComponent(typeof(TweenPosition))).endPos.x = -540;
+                            ((TweenPosition)((Component)rightStars).GetComponent(typeof(TweenPosition))).endPos.x = 540;
+                            if (manager.audioConfig.epicWinSFX && (PlayerPrefsX.GetBool("Sound")))
+                                UnityEngine.AudioSource.PlayClipAtPoint(manager.audioConfig.epicWinSFX, ((Component)UnityEngine.Camera.main).transform.position);
                         }
-                        else if (px == Win.BigWin)
+                        else if (win == Win.BigWin)
                         {
-                            ((TweenPosition)((Component)pv).GetComponent(typeof(TweenPosition))).startPos.x = 0;
-                            ((TweenPosition)((Component)pw).GetComponent(typeof(TweenPosition))).startPos.x = 0;
-                            ((TweenPosition)((Component)pv).GetComponent(typeof(TweenPosition))).endPos.x = -340;
-                            ((TweenPosition)((Component)pw).GetComponent(typeof(TweenPosition))).endPos.x = 340;
-                            if (py.audioConfig.bigWinSFX && (PlayerPrefsX.GetBool("Sound")))
-                                UnityEngine.AudioSource.PlayClipAtPoint(py.audioConfig.bigWinSFX, ((Component)UnityEngine.Camera.main).transform.position);
+                            ((TweenPosition)((Component)leftStars).GetComponent(typeof(TweenPosition))).startPos.x = 0;
+                            ((TweenPosition)((Component)rightStars).GetComponent(typeof(TweenPosition))).startPos.x = 0;
+                            ((TweenPosition)((Component)leftStars).GetComponent(typeof(TweenPosition))).endPos.x = -340;
+                            ((TweenPosition)((Component)rightStars).GetComponent(typeof(TweenPosition))).endPos.x = 340;
+                            if (manager.audioConfig.bigWinSFX && (PlayerPrefsX.GetBool("Sound")))
+                                UnityEngine.AudioSource.PlayClipAtPoint(manager.audioConfig.bigWinSFX, ((Component)UnityEngine.Camera.main).transform.position);
                         }
-                        pt.transform.parent = py.gameGUI.root;
-                        iTween.ShakePosition(py.gameGUI.root.gameObject, new Vector3(15, 15, 0), 0.5f);
-                        pt.transform.localPosition = new Vector3(0, 0, -3);
-                        pt.transform.localScale = new Vector3(0, 0, 1);
-                        iTween.ScaleTo(pt, (new Hash() { {"scale",new Vector3(1, 1, 1)}, {"time",1}, {"easetype","easeOutElastic"} }));
+                        bigWinObject.transform.parent = manager.gameGUI.root;
+                        iTween.ShakePosition(manager.gameGUI.root.gameObject, new Vector3(15, 15, 0), 0.5f);
+                        bigWinObject.transform.localPosition = new Vector3(0, 0, -3);
+                        bigWinObject.transform.localScale = new Vector3(0, 0, 1);
+                        iTween.ScaleTo(bigWinObject, (new Hash() { {"scale",new Vector3(1, 1, 1)}, {"time",1}, {"easetype","easeOutElastic"} }));
                         return Yield(2, new WaitForSeconds(2));
                     case 2:
-                        iTween.MoveBy(pt, (new Hash() { {"amount",new Vector3(0, 1500, 0)}, {"time",0.5f}, {"easetype","easeInCubic"} }));
+                        iTween.MoveBy(bigWinObject, (new Hash() { {"amount",new Vector3(0, 1500, 0)}, {"time",0.5f}, {"easetype","easeInCubic"} }));
                         return Yield(3, new WaitForSeconds(0.5f));
                     case 3:
-                        UnityEngine.Object.Destroy(pt);
+                        UnityEngine.Object.Destroy(bigWinObject);
                         ParseSaver.PlayHavenCreateRequest("big_win");
-                        if (px == Win.EpicWin)
-                            py.StartCoroutine_Auto(py.CharacterLine(py.characterPopup.epicLines));
+                        if (win == Win.EpicWin)
+                            manager.StartCoroutine_Auto(manager.CharacterLine(manager.characterPopup.epicLines));
                         GameManager.SavePlayerInfo("BigWins", GameManager.LoadPlayerInt("BigWins") + 1);
-                        GameManager.SavePlayerInfo(RuntimeServices.op_Addition(py.level.Name, "BigWins"), GameManager.LoadPlayerInt(RuntimeServices.op_Addition(py.level.Name, "BigWins")) + 1);
-                        if (px == Win.MegaWin)
+                        GameManager.SavePlayerInfo(RuntimeServices.op_Addition(manager.level.Name, "BigWins"), GameManager.LoadPlayerInt(RuntimeServices.op_Addition(manager.level.Name, "BigWins")) + 1);
+                        if (win == Win.MegaWin)
                             ParseSaver.UpsightAnnounceAds("mega_win", false);
-                        else if (px == Win.EpicWin)
+                        else if (win == Win.EpicWin)
                             ParseSaver.UpsightAnnounceAds("epic_win", false);
-                        else if (px == Win.BigWin)
+                        else if (win == Win.BigWin)
                             ParseSaver.UpsightAnnounceAds("big_win", false);
                         return YieldDefault(4);
                     case 4:
@@ -112,12 +112,12 @@ public partial class GameManager : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class az : GenericGenerator<WaitForSeconds>
+    internal sealed class FiveOfAKindGenerator : GenericGenerator<WaitForSeconds>
     {
         internal Payline payline;
         internal GameManager manager;
 
-        public az(Payline payline, GameManager self_)
+        public FiveOfAKindGenerator(Payline payline, GameManager self_)
         {
             this.payline = payline;
             manager = self_;
@@ -125,18 +125,18 @@ public partial class GameManager : MonoBehaviour
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ba(payline, manager);
+            return new FiveOfAKindEnumerator(payline, manager);
         }
 
         [Serializable]
-        internal sealed class ba : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class FiveOfAKindEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal GameObject winObject;
             internal tk2dSprite winSprite;
             internal Payline payline;
             internal GameManager manager;
 
-            public ba(Payline payline, GameManager self_)
+            public FiveOfAKindEnumerator(Payline payline, GameManager self_)
             {
                 this.payline = payline;
                 manager = self_;
@@ -176,28 +176,28 @@ public partial class GameManager : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class bb : GenericGenerator<YieldInstruction>
+    internal sealed class BonusWinGenerator : GenericGenerator<YieldInstruction>
     {
         internal GameManager manager;
 
-        public bb(GameManager self_)
+        public BonusWinGenerator(GameManager self_)
         {
             manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new bc(manager);
+            return new BonusWinEnumerator(manager);
         }
 
         [Serializable]
-        internal sealed class bc : GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
+        internal sealed class BonusWinEnumerator : GenericGeneratorEnumerator<YieldInstruction>, System.Collections.IEnumerator
         {
             internal GameObject bonusObject;
             internal tk2dSprite bonusSprite;
             internal GameManager manager;
 
-            public bc(GameManager self_)
+            public BonusWinEnumerator(GameManager self_)
             {
                 manager = self_;
             }
@@ -237,22 +237,22 @@ public partial class GameManager : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class bd : GenericGenerator<WaitForSeconds>
+    internal sealed class StartMinigameGenerator : GenericGenerator<WaitForSeconds>
     {
         internal GameManager manager;
 
-        public bd(GameManager self_)
+        public StartMinigameGenerator(GameManager self_)
         {
             manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new be(manager);
+            return new StartMinigameEnumerator(manager);
         }
 
         [Serializable]
-        internal sealed class be : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class StartMinigameEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal int backgroundZ;
             internal Vector3 backgroundPosition;
@@ -260,7 +260,7 @@ public partial class GameManager : MonoBehaviour
             internal Vector3 blackScreenPosition;
             internal GameManager manager;
 
-            public be(GameManager self_)
+            public StartMinigameEnumerator(GameManager self_)
             {
                 manager = self_;
             }
@@ -311,22 +311,22 @@ public partial class GameManager : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class bf : GenericGenerator<WaitForSeconds>
+    internal sealed class ScatterWinGenerator : GenericGenerator<WaitForSeconds>
     {
         internal GameManager manager;
 
-        public bf(GameManager self_)
+        public ScatterWinGenerator(GameManager self_)
         {
             manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new bh(manager);
+            return new ScatterWinEnumerator(manager);
         }
 
         [Serializable]
-        internal sealed class bh : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class ScatterWinEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal GameObject scatterObject;
             internal tk2dSprite scatterSprite;
@@ -345,7 +345,7 @@ public partial class GameManager : MonoBehaviour
             internal Vector3 resetPosition;
             internal GameManager manager;
 
-            public bh(GameManager self_)
+            public ScatterWinEnumerator(GameManager self_)
             {
                 manager = self_;
             }
@@ -458,45 +458,45 @@ public partial class GameManager : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class bi : GenericGenerator<WaitForSeconds>
+    internal sealed partial class StartSpinningGenerator : GenericGenerator<WaitForSeconds>
     {
-        internal Reel rg;
-        internal GameManager rh;
+        internal Reel reel;
+        internal GameManager owner;
 
-        public bi(Reel reel, GameManager self_)
+        public StartSpinningGenerator(Reel reel, GameManager self_)
         {
-            rg = reel;
-            rh = self_;
+            this.reel = reel;
+            owner = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new bj(rg, rh);
+            return new StartSpinningEnumerator(reel, owner);
         }
 
         [Serializable]
-        internal sealed partial class bj : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class StartSpinningEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
-            internal float ri;
-            internal float rj;
-            internal float rk;
-            internal bool rl;
-            internal int rm;
-            internal float rn;
-            internal Vector3 ro;
-            internal float rp;
-            internal Vector3 rq;
-            internal float rr;
-            internal Vector3 rs;
-            internal float rt;
-            internal Vector3 ru;
-            internal Reel rv;
-            internal GameManager rw;
+            internal float startingTime;
+            internal float distance;
+            internal float speed;
+            internal bool lastStep;
+            internal int lineIndex;
+            internal float droppedY;
+            internal Vector3 droppedPosition;
+            internal float lastStepY;
+            internal Vector3 lastStepPosition;
+            internal float stepY;
+            internal Vector3 stepPosition;
+            internal float wrappedY;
+            internal Vector3 wrappedPosition;
+            internal Reel reel;
+            internal GameManager owner;
 
-            public bj(Reel reel, GameManager self_)
+            public StartSpinningEnumerator(Reel reel, GameManager self_)
             {
-                rv = reel;
-                rw = self_;
+                this.reel = reel;
+                owner = self_;
             }
         }
     }
