@@ -156,8 +156,8 @@ public partial class GameManager : MonoBehaviour
                         this.slotEnumerator = UnityRuntimeServices.GetEnumerator(this.reel.slots);
                         while (this.slotEnumerator.MoveNext())
                         {
-                            object obj3 = this.slotEnumerator.Current;
-                            this.slot = (Slot) RuntimeServices.Coerce(obj3, typeof(Slot));
+                            object current = this.slotEnumerator.Current;
+                            this.slot = (Slot) RuntimeServices.Coerce(current, typeof(Slot));
                             this.slotY = this.slot.trans.position.y + this.reelOffsetY;
                             this.slotPosition = this.slot.trans.position;
                             this.slotPosition.y = this.slotY;
@@ -405,8 +405,8 @@ public partial class GameManager : MonoBehaviour
                 this.lineEnumerator = UnityRuntimeServices.GetEnumerator(this.owner.linesDrawn);
                 while (this.lineEnumerator.MoveNext())
                 {
-                    object obj3 = this.lineEnumerator.Current;
-                    this.lineToDraw = (LineToDraw) RuntimeServices.Coerce(obj3, typeof(LineToDraw));
+                    object current = this.lineEnumerator.Current;
+                    this.lineToDraw = (LineToDraw) RuntimeServices.Coerce(current, typeof(LineToDraw));
                     VectorLine.Destroy(ref this.lineToDraw.line);
                     UnityRuntimeServices.Update(this.lineEnumerator, this.lineToDraw);
                 }
@@ -444,8 +444,8 @@ public partial class GameManager : MonoBehaviour
             {
                 if (this.scatterEnumerator.MoveNext())
                 {
-                    object obj5 = this.scatterEnumerator.Current;
-                    this.scatterSlot = (Slot) RuntimeServices.Coerce(obj5, typeof(Slot));
+                    object current = this.scatterEnumerator.Current;
+                    this.scatterSlot = (Slot) RuntimeServices.Coerce(current, typeof(Slot));
                     this.scatterSlot.trans.gameObject.layer = 9;
                     UnityRuntimeServices.Update(this.scatterEnumerator, this.scatterSlot);
                     this.scatterZ = -2.1f;
@@ -469,8 +469,8 @@ public partial class GameManager : MonoBehaviour
                     this.resetEnumerator = UnityRuntimeServices.GetEnumerator(this.owner.scatterSlots);
                     while (this.resetEnumerator.MoveNext())
                     {
-                        object obj4 = this.resetEnumerator.Current;
-                        this.resetSlot = (Slot) RuntimeServices.Coerce(obj4, typeof(Slot));
+                        object current = this.resetEnumerator.Current;
+                        this.resetSlot = (Slot) RuntimeServices.Coerce(current, typeof(Slot));
                         this.resetSlot.trans.gameObject.layer = 8;
                         UnityRuntimeServices.Update(this.resetEnumerator, this.resetSlot);
                         this.resetZ = 0;
@@ -667,8 +667,8 @@ public partial class GameManager : MonoBehaviour
                 this.instanceEnumerator = UnityRuntimeServices.GetEnumerator(this.result.instances);
                 while (this.instanceEnumerator.MoveNext())
                 {
-                    object obj6 = this.instanceEnumerator.Current;
-                    this.instance = (Transform) RuntimeServices.Coerce(obj6, typeof(Transform));
+                    object current = this.instanceEnumerator.Current;
+                    this.instance = (Transform) RuntimeServices.Coerce(current, typeof(Transform));
                     this.instanceZ = 0;
                     this.instancePosition = this.instance.localPosition;
                     this.instancePosition.z = this.instanceZ;
