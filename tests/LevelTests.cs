@@ -4,7 +4,7 @@ using UnityEngine;
 using Vectrosity;
 using Xunit;
 
-/// G1-G5, G10: a level opens, spins, pays its lines, takes bets, auto spins, shows big wins and its pay table.
+/// A level opens, spins, pays its lines, takes bets, auto spins, shows big wins and its pay table.
 public class LevelTests
 {
 	static GameManager Game => GameObject.Find("_GameManager").GetComponent<GameManager>();
@@ -17,7 +17,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G1_LevelOpensWithThePlayerFromTheMenusPrefs()
+	public void LevelOpensWithThePlayerFromTheMenusPrefs()
 	{
 		EnterLevel1(7);
 		Assert.True(Play.Printed("scene: loaded Level1"));
@@ -34,7 +34,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G2_SpinShowsTheReelsResultsAndPaysEveryWinningLine()
+	public void SpinShowsTheReelsResultsAndPaysEveryWinningLine()
 	{
 		EnterLevel1(5);
 		Play.Do("click SpinButton", "wait 2.5");
@@ -67,7 +67,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G3_BetsRiseFallAndFallBackToWhatThePlayerCanAfford()
+	public void BetsRiseFallAndFallBackToWhatThePlayerCanAfford()
 	{
 		EnterLevel1(5, "int Player_Level 12", "int CollectedLevel0 1", "float Player_Cash 200", Rich);
 		Play.Do("click RaiseBet", "click RaiseBet");
@@ -85,7 +85,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G3_TooFewCoinsOpenTheOutOfCoinsWindow()
+	public void TooFewCoinsOpenTheOutOfCoinsWindow()
 	{
 		EnterLevel1(7, "float Player_Cash 10");
 		Play.Do("click SpinButton", "wait 1");
@@ -95,7 +95,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G4_HoldingSpinAutoSpinsUntilATap()
+	public void HoldingSpinAutoSpinsUntilATap()
 	{
 		EnterLevel1(7, Rich, "float Player_Cash 5000");
 		Play.Do("hold SpinButton 0.6");
@@ -119,7 +119,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G5_AFixedEpicWinShowsItsBannerAndCounts()
+	public void AFixedEpicWinShowsItsBannerAndCounts()
 	{
 		EnterLevel1(1, "int Player_Level 12", "int CollectedLevel0 1", "float Player_Cash 100000", Rich);
 		for (int i = 0; i < 7; i++) Play.Do("click SpinButton", "wait 8");
@@ -131,7 +131,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G10_PayTableOpensAndClosesAndSeePaylinesDrawsEveryBettingLine()
+	public void PayTableOpensAndClosesAndSeePaylinesDrawsEveryBettingLine()
 	{
 		EnterLevel1(7);
 		Play.Do("click PayTableButton");

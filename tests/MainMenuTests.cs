@@ -4,13 +4,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Jobs M1-M9: the main menu as a player clicks it.
+/// The main menu as a player clicks it.
 public class MainMenuTests
 {
 	static float Y(string path) => Play.Find(path).transform.localPosition.y;
 
 	[Fact]
-	public void M1_FirstRunSetsPrefsShowsLabelsPlacesYouAreHereAndPicksTheLayout()
+	public void FirstRunSetsPrefsShowsLabelsPlacesYouAreHereAndPicksTheLayout()
 	{
 		Play.Start("int Player_XP 75");
 		Play.Do("wait 0.1");
@@ -38,7 +38,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M2_LevelMapShowsPlayCollectUnlockNowAndLockedLevelsAndLightsThePins()
+	public void LevelMapShowsPlayCollectUnlockNowAndLockedLevelsAndLightsThePins()
 	{
 		Play.Start("int Player_Level 22", "int UnlockedLevel1 1", "int CollectedLevel0 1");
 		Play.Do("wait 4");
@@ -56,7 +56,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M3_UnlockWithGemsOrNowElseTheStoreOpens()
+	public void UnlockWithGemsOrNowElseTheStoreOpens()
 	{
 		Play.Start("int Player_Level 5", "int Player_Gems 40");
 		Assert.Equal("28", Play.Text("Level2/Lock(Clone)/GemsCost"));
@@ -85,7 +85,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M4_CollectCountsTheRewardUpAndTheButtonThenPlays()
+	public void CollectCountsTheRewardUpAndTheButtonThenPlays()
 	{
 		Play.Start("int Player_Level 12");
 		Play.Do("click Level1/PlayButton(Clone)", "wait 0.5");
@@ -102,7 +102,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M5_PlayFadesShowsLoadingAndLoadsTheLevelAfterThreeSecondsButNotWhileTheBonusSpins()
+	public void PlayFadesShowsLoadingAndLoadsTheLevelAfterThreeSecondsButNotWhileTheBonusSpins()
 	{
 		Play.Start();
 		Engine.AddScene("Level1", () => { });   // an empty stand-in: this test asks nothing of the level itself
@@ -119,7 +119,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M6_HourlyBonusPaysGemsOrCoinsThenCountsDownAndSkipCostsFourGemsOrOpensTheStore()
+	public void HourlyBonusPaysGemsOrCoinsThenCountsDownAndSkipCostsFourGemsOrOpensTheStore()
 	{
 		Play.StartWith(new[] { "--seed", "153" });
 		Assert.Equal("READY!", Play.Text("TimeCounter"));
@@ -148,7 +148,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M7_OptionsSocialLinksEscapeQuitClearPrefsAndSlidingBars()
+	public void OptionsSocialLinksEscapeQuitClearPrefsAndSlidingBars()
 	{
 		Play.Start();
 		Play.Do("click Options", "click Sound", "click Music", "click Notifications");
@@ -183,7 +183,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M8_StoreTabsPickAndBuyFailsUnpaidAndAReportedPurchasePays()
+	public void StoreTabsPickAndBuyFailsUnpaidAndAReportedPurchasePays()
 	{
 		Play.Start();
 		Play.Do("click BuyGems", "wait 0.5", "click gems.9.99");
@@ -205,7 +205,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M9_MessageShowsTitleAndTextAndClosesOnAClickOrEscape()
+	public void MessageShowsTitleAndTextAndClosesOnAClickOrEscape()
 	{
 		Play.StartWith(new[] { "--offline" });
 		Play.Do("click BuyCoins", "wait 0.1");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Bonus rounds (G6, B1-B5) and the card gambler (G9), through the level scenes and the player's clicks.
+/// Bonus rounds and the card gambler, through the level scenes and the player's clicks.
 /// Seed 54: the first spin of each level stops with three bonus symbols on a payline (BonusWin -> StartMinigame).
 /// Seed 4: the first spin of Level1 pays three alike, so the gamble button appears.
 public class MinigameTests
@@ -17,7 +17,7 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void G6_B1_BonusOpensTheChestsWhichPayBetTimesRewardThenTheReelsSpinAgain()
+	public void BonusOpensTheChestsWhichPayBetTimesRewardThenTheReelsSpinAgain()
 	{
 		var gm = EnterAndSpin(1, 54);
 		Assert.True(Play.Printed("audio: bonus_win") && gm.onMinigame);
@@ -38,7 +38,7 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void B2_TheWheelPaysThePrizeUnderItsFinalAngle()
+	public void TheWheelPaysThePrizeUnderItsFinalAngle()
 	{
 		var gm = EnterAndSpin(2, 54);
 		var wheel = Play.Find("WheelMinigame(Clone)").GetComponent<Roulette>();
@@ -55,7 +55,7 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void B3_MatchTwoPaysTheFirstPairAndClosesTheOtherCards()
+	public void MatchTwoPaysTheFirstPairAndClosesTheOtherCards()
 	{
 		var gm = EnterAndSpin(3, 54);
 		var game = Play.Find("MatchTwoMinigame(Clone)").GetComponent<MatchTwo>();
@@ -73,7 +73,7 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void B4_TheChosenStateSetsTheMultiplierAndTenFreeSpinsWhichTheSpinButtonRuns()
+	public void TheChosenStateSetsTheMultiplierAndTenFreeSpinsWhichTheSpinButtonRuns()
 	{
 		var gm = EnterAndSpin(4, 54);
 		var game = Play.Find("StatesMinigame(Clone)").GetComponent<StatesMinigame>();
@@ -89,7 +89,7 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void B5_TakeItOrLeaveItRetriesWithinTheChancesAndPaysTheAmountTaken()
+	public void TakeItOrLeaveItRetriesWithinTheChancesAndPaysTheAmountTaken()
 	{
 		var gm = EnterAndSpin(5, 54);
 		var game = Play.Find("TakeItOrLeaveIt(Clone)").GetComponent<TakeItOrLeaveIt>();
@@ -107,7 +107,7 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void G9_TheGambleTakesTheLastWinAndARightGuessPaysTwiceAWrongOneNothing()
+	public void TheGambleTakesTheLastWinAndARightGuessPaysTwiceAWrongOneNothing()
 	{
 		foreach (var (pick, times) in new[] { ("Black", 2), ("Red", 0) })	// seed 4: the card turns black
 		{

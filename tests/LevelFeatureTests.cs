@@ -5,11 +5,11 @@ using UnityEngine;
 using Xunit;
 using Debug = UnityEngine.Debug;
 
-/// G7, G8, G11-G15 and C1 through the level scenes and the player's clicks.
+/// Free spins, experience, fixed results, simulation, going home, the gizmo, iTween spins and the panels, through the level scenes and the player's clicks.
 /// Seed 22 (offline): Level1's first spin stops with three scatters (10 free spins); three more come during them.
 /// Seed 30: three losses, then ResultsManager fixes a big win. Seed 4: the first spin wins, the second loses.
 /// Seeds 3 and 7: any; XP and levels come from the prefs the test starts with.
-public class LevelJobsTests
+public class LevelFeatureTests
 {
 	static GameManager Game => GameObject.Find("_GameManager").GetComponent<GameManager>();
 
@@ -21,7 +21,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void G7_ScattersGiveFreeSpinsWithWildBonusesPausedAndResumedByAMessageThenPaidAtTheEnd()
+	public void ScattersGiveFreeSpinsWithWildBonusesPausedAndResumedByAMessageThenPaidAtTheEnd()
 	{
 		var gm = EnterLevel1(22);
 		Play.Do("click SpinButton", "wait 8");
@@ -50,7 +50,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void G8_ExperienceFillsTheBarAndALevelUpRaisesTheMaxBetAndWaitsForItsMessage()
+	public void ExperienceFillsTheBarAndALevelUpRaisesTheMaxBetAndWaitsForItsMessage()
 	{
 		var gm = EnterLevel1(3, "int Player_Level 4", "int Player_XP 2080", "int Player_XPToNextLevel 2100");
 		Play.Do("click SpinButton", "wait 0.5");
@@ -69,7 +69,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void G8_ALevelUpCountedAfterTheWinCheckIsNotLostAndLevelTenCapturesAnOutlaw()
+	public void ALevelUpCountedAfterTheWinCheckIsNotLostAndLevelTenCapturesAnOutlaw()
 	{
 		var gm = EnterLevel1(3, "int Player_Level 9", "int Player_XP 70790", "int Player_XPToNextLevel 70800");
 		Play.Do("click SpinButton", "wait 5", "click SpinButton", "wait 6");	// 75 XP a spin take longer to count than the reels to stop
@@ -79,7 +79,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void G11_LossesRaiseTheFixChanceUntilAFixPutsTheWishedBigWinOnAPayline()
+	public void LossesRaiseTheFixChanceUntilAFixPutsTheWishedBigWinOnAPayline()
 	{
 		var gm = EnterLevel1(30);
 		for (int loss = 1; loss <= 3; loss++)
@@ -97,7 +97,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void G12_SimulateRunsTenThousandSpinsIntoTheStatsInReasonableTime()
+	public void SimulateRunsTenThousandSpinsIntoTheStatsInReasonableTime()
 	{
 		EnterLevel1(3);
 		var clock = Stopwatch.StartNew();
@@ -110,7 +110,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void G13_ACharacterLineShowsAndHomeGoesBackToTheMainMenu()
+	public void ACharacterLineShowsAndHomeGoesBackToTheMainMenu()
 	{
 		var gm = EnterLevel1(7);
 		gm.StartCoroutine(gm.WinConditionTrigger(gm.characterPopup.epicLines));	// nothing in the game calls it
@@ -123,7 +123,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void G14_TheReelGizmoDrawsTheGridFromTheGraphicsConfig()
+	public void TheReelGizmoDrawsTheGridFromTheGraphicsConfig()
 	{
 		EnterLevel1(7);
 		Play.Do("gizmos");
@@ -134,7 +134,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void G15_ITweenDrivenSpinsAndTheReelHelpersWhichNothingCalls()
+	public void ITweenDrivenSpinsAndTheReelHelpersWhichNothingCalls()
 	{
 		Play.Start();
 		var machine = Play.Find("SlotMachine").GetComponent<SlotMachine>();
@@ -173,7 +173,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void C1_MessagePanelSlidesInForAWinAndOutAtTheNextSpinGearsTurnModalsOpenCardsTurn()
+	public void MessagePanelSlidesInForAWinAndOutAtTheNextSpinGearsTurnModalsOpenCardsTurn()
 	{
 		Play.StartWith(new[] { "--seed", "4" }, "int Player_XPToNextLevel 100000000");
 		Play.Do("click Level2", "wait 0.4");
