@@ -366,13 +366,13 @@ public partial class GameManager : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class AddExperienceGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+	internal sealed class AdjustExperienceGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
 	{
 		internal float experience;
 
 		internal GameManager gameManager;
 
-		public AddExperienceGenerator(float exp, GameManager self_)
+		public AdjustExperienceGenerator(float exp, GameManager self_)
 		{
 			experience = exp;
 			gameManager = self_;
@@ -380,11 +380,11 @@ public partial class GameManager : MonoBehaviour
 
 		public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
 		{
-			return new AddExperienceEnumerator(experience, gameManager);
+			return new AdjustExperienceEnumerator(experience, gameManager);
 		}
 
 		[Serializable]
-		internal sealed class AddExperienceEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed class AdjustExperienceEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal int targetXP;
 
@@ -402,7 +402,7 @@ public partial class GameManager : MonoBehaviour
 
 			internal GameManager gameManager;
 
-			public AddExperienceEnumerator(float exp, GameManager self_)
+			public AdjustExperienceEnumerator(float exp, GameManager self_)
 			{
 				experience = exp;
 				gameManager = self_;
@@ -592,7 +592,7 @@ public partial class GameManager : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class EndMinigameGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
+	internal sealed class MinigameEndedGenerator : Boo.Lang.GenericGenerator<UnityEngine.WaitForSeconds>
 	{
 		internal UnityEngine.Transform minigame;
 
@@ -602,7 +602,7 @@ public partial class GameManager : MonoBehaviour
 
 		internal GameManager gameManager;
 
-		public EndMinigameGenerator(UnityEngine.Transform minigame, string title, string message, GameManager self_)
+		public MinigameEndedGenerator(UnityEngine.Transform minigame, string title, string message, GameManager self_)
 		{
 			this.minigame = minigame;
 			this.title = title;
@@ -612,11 +612,11 @@ public partial class GameManager : MonoBehaviour
 
 		public override System.Collections.Generic.IEnumerator<UnityEngine.WaitForSeconds> GetEnumerator()
 		{
-			return new EndMinigameEnumerator(minigame, title, message, gameManager);
+			return new MinigameEndedEnumerator(minigame, title, message, gameManager);
 		}
 
 		[Serializable]
-		internal sealed class EndMinigameEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed class MinigameEndedEnumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal int hiddenDepth;
 
@@ -630,7 +630,7 @@ public partial class GameManager : MonoBehaviour
 
 			internal GameManager gameManager;
 
-			public EndMinigameEnumerator(UnityEngine.Transform minigame, string title, string message, GameManager self_)
+			public MinigameEndedEnumerator(UnityEngine.Transform minigame, string title, string message, GameManager self_)
 			{
 				this.minigame = minigame;
 				this.title = title;

@@ -117,13 +117,13 @@ public partial class GameManager : MonoBehaviour
 	}
     public virtual void GetLevelStats(bool justLeveledUp)
     {
-        var xpStrings = "25, 25, 30, 30, 40, 50, 50, 75, 100, 100, 150, 150, 250, 250, 500, 500, 500, 750, 750, 1000, 1500, 1500, 2000, 2000, 2500, 2500, 2500, 3000, 3000, 3500, 5000, 5000, 7500, 7500, 10000, 10000, 10000, 12500, 12500, 12500, 17500, 17500, 17500, 20000, 22500, 22500, 25000, 25000, 27500, 30000";
+        var betStrings = "25, 25, 30, 30, 40, 50, 50, 75, 100, 100, 150, 150, 250, 250, 500, 500, 500, 750, 750, 1000, 1500, 1500, 2000, 2000, 2500, 2500, 2500, 3000, 3000, 3500, 5000, 5000, 7500, 7500, 10000, 10000, 10000, 12500, 12500, 12500, 17500, 17500, 17500, 20000, 22500, 22500, 25000, 25000, 27500, 30000";
         var multiplierStrings = "1, 2, 2, 2, 2, 3, 3, 3, 3, 4, 10, 7, 7, 10.5, 10.5, 18.75, 87, 27, 17.5, 31.25, 17.5, 17.5, 43, 45, 35, 35, 35, 35, 35, 35, 75, 100, 100, 125, 125, 125, 125, 125, 125, 125, 125, 125, 125, 125, 125, 125, 125, 125";
-        var splitXp = xpStrings.Split(new[] {", "}, StringSplitOptions.RemoveEmptyEntries);
-        var xps = new List<float>();
-        for (var i = 0; i < splitXp.Length; i++)
+        var splitBets = betStrings.Split(new[] {", "}, StringSplitOptions.RemoveEmptyEntries);
+        var betsByLevel = new List<float>();
+        for (var i = 0; i < splitBets.Length; i++)
         {
-            xps.Add(float.Parse(splitXp[i], System.Globalization.CultureInfo.InvariantCulture));
+            betsByLevel.Add(float.Parse(splitBets[i], System.Globalization.CultureInfo.InvariantCulture));
         }
 
         var splitMult = multiplierStrings.Split(new[] { ", " }, StringSplitOptions.RemoveEmptyEntries);
@@ -140,9 +140,9 @@ public partial class GameManager : MonoBehaviour
         {
             for (int i = 1; i <= player.level; i++)
             {
-                if (xps.Count >= i)
+                if (betsByLevel.Count >= i)
                 {
-                    var bet = xps[i - 1];
+                    var bet = betsByLevel[i - 1];
                     if (!level.bets.Contains(bet))
                         level.bets.Add(bet);
                 }
@@ -150,7 +150,7 @@ public partial class GameManager : MonoBehaviour
         }
         else
         {
-            var bet = xps[player.level-1];
+            var bet = betsByLevel[player.level-1];
             willAddNewBet = false;
             if (!level.bets.Contains(bet))
             {
