@@ -178,7 +178,7 @@ public partial class GameManager : MonoBehaviour
     
     public virtual void AdjustGold(float gold)
     {
-        float preAddObject = (float)(gold+player.currentCash);
+        float newCash = (float)(gold+player.currentCash);
         player.currentCash = (float)(player.currentCash + gold);
         
         gameGUI.UpdateLabels();
@@ -189,7 +189,7 @@ public partial class GameManager : MonoBehaviour
             gameGUI.currentCashLabel.transform.localScale = new Vector3(0.9f, 0.9f, (float)1);
             iTween.ScaleTo((GameObject)gameGUI.currentCashLabel.gameObject,new Hashtable() {{ "scale",new Vector3(1, 1, 1) }, { "easeType","easeOutBounce" }});
         }
-        player.currentCash = preAddObject;
+        player.currentCash = newCash;
         SavePlayerInfo("Cash", player.currentCash);
     }
     
@@ -208,11 +208,9 @@ public partial class GameManager : MonoBehaviour
         if ((double)speed < 1)
             speed = 1;
  
-        int refO = 1;
-        Color refI = gameGUI.experienceLabel.color;
-        float refD = (float)refO;
-        refI.a = refD;
-        gameGUI.experienceLabel.color=refI;
+        Color shownColor = gameGUI.experienceLabel.color;
+        shownColor.a = 1;
+        gameGUI.experienceLabel.color=shownColor;
         while ((player.currentXP < newXP))
         {            
             player.currentXP = (int)(player.currentXP + speed);
@@ -232,11 +230,9 @@ public partial class GameManager : MonoBehaviour
         SavePlayerInfo("XP", player.currentXP);
         yield return new WaitForSeconds((float)1.5);
 
-        int refO_ = 0;
-        Color refI_ = gameGUI.experienceLabel.color;
-        float refD_ = (float)refO_;
-        refI_.a = refD_;
-        gameGUI.experienceLabel.color=refI_;
+        Color hiddenColor = gameGUI.experienceLabel.color;
+        hiddenColor.a = 0;
+        gameGUI.experienceLabel.color=hiddenColor;
         yield return null;
     }
     
@@ -344,13 +340,11 @@ public partial class GameManager : MonoBehaviour
         if (autoSpin) StartCoroutine_Auto(StopAutoSpin());
 
         cardGamblerButton.gameObject.SetActive(false);
-        GameObject ob = AddChild(this.gameGUI.transform, cardGambler);
-        int refF = -12;
-        Vector3 refVector3 = ob.transform.localPosition;
-        float refD = refF;
-        refVector3.z = refD;
-        ob.transform.localPosition=refVector3;
-        ((CardGamble)ob.GetComponent(typeof(CardGamble))).gameManager = (GameManager)this;
+        GameObject cardGamblerInstance = AddChild(this.gameGUI.transform, cardGambler);
+        Vector3 localPosition = cardGamblerInstance.transform.localPosition;
+        localPosition.z = -12;
+        cardGamblerInstance.transform.localPosition=localPosition;
+        ((CardGamble)cardGamblerInstance.GetComponent(typeof(CardGamble))).gameManager = this;
         AdjustGold(-player.lastWin);
     }
     
@@ -464,12 +458,9 @@ public partial class GameManager : MonoBehaviour
     
     public virtual IEnumerator MinigameEnded(Transform minigame, string title, string message)
     {
-        int refH;
-        int refD = refH = -10000;
-        Vector3 refVector3 = minigame.position;
-        float refD_ = refD;
-        refVector3.z = refD_;
-        minigame.position = refVector3;
+        Vector3 hiddenPosition = minigame.position;
+        hiddenPosition.z = -10000;
+        minigame.position = hiddenPosition;
         StartCoroutine_Auto(generalGUI.FadeOut());
         yield return new WaitForSeconds((float)0.5);
         if (title != "" && message != "")
