@@ -27,7 +27,7 @@ public class LevelButton : MonoBehaviour
 
     public virtual void Start()
     {
-        string a = null;
+        string unlockedKey = null;
         if (back)
         {
             back.transform.localScale = new Vector3(0, back.transform.localScale.y, back.transform.localScale.z);
@@ -42,10 +42,10 @@ public class LevelButton : MonoBehaviour
             }
             else
             {
-                a = null;
+                unlockedKey = null;
                 if (levelRequired > 0)
                 {
-                    a = "UnlockedLevel" + (levelRequired / 10);
+                    unlockedKey = "UnlockedLevel" + (levelRequired / 10);
                     if (PlayerPrefsX.GetBool((("UnlockedLevel" + (levelRequired / 10)))))
                         StartCoroutine(CreatePlayButton());
                     else
@@ -149,22 +149,22 @@ public class LevelButton : MonoBehaviour
             @lock = ((GameObject)Instantiate(mainMenu.lockPrefab, Vector3.zero, Quaternion.identity)).transform;
             @lock.parent = transform;
             @lock.localPosition = lockCoords;
-            string tlvl = null;
+            string lockSpriteName = null;
 
             if (levelRequired == 10)
-                tlvl = "level10";
+                lockSpriteName = "level10";
             else if (levelRequired == 20)
-                tlvl = "level20";
+                lockSpriteName = "level20";
             else if (levelRequired == 30)
-                tlvl = "level30";
+                lockSpriteName = "level30";
             else if (levelRequired == 40)
-                tlvl = "level40";
+                lockSpriteName = "level40";
             else if (levelRequired == 50)
-                tlvl = "level50";
+                lockSpriteName = "level50";
 
             tk2dSprite levelSprite = null;
             levelSprite = (tk2dSprite)@lock.Find("Level").GetComponent(typeof(tk2dSprite));
-            levelSprite.SetSprite(tlvl);
+            levelSprite.SetSprite(lockSpriteName);
             levelSprite.transform.localPosition = new Vector3(levelSprite.transform.localPosition.x, levelSprite.transform.localPosition.y, -0.1f);
             levelSprite.transform.localPosition = new Vector3(levelSprite.transform.localPosition.x, levelSprite.transform.localPosition.y - 15, levelSprite.transform.localPosition.z);
             Transform gemsCost = @lock.Find("GemsCost");

@@ -43,7 +43,7 @@ public class InApps : MonoBehaviour
             mainMenu = (MainMenu)GetComponent(typeof(MainMenu));
         }
         GoogleIABManager.billingSupportedEvent += billingSupportedEvent;
-        GoogleIABManager.purchaseSucceededEvent += PurchaseSuccessful1;
+        GoogleIABManager.purchaseSucceededEvent += PurchaseSuccessful;
         GoogleIABManager.queryInventorySucceededEvent += QueryInventorySuccess;
         GoogleIABManager.purchaseFailedEvent += PurchaseFailed;
         GoogleIABManager.billingNotSupportedEvent += PurchaseFailed;
@@ -67,7 +67,7 @@ public class InApps : MonoBehaviour
     {
     }
 
-    public virtual void PurchaseSuccessful1(GooglePurchase aPurchase)
+    public virtual void PurchaseSuccessful(GooglePurchase aPurchase)
     {
         GoogleIAB.consumeProduct(aPurchase.productId);
         RewardPurchase(aPurchase.productId, 1);
@@ -356,7 +356,7 @@ public class InApps : MonoBehaviour
     public virtual void UnsubscribeToEvents()
     {
         GoogleIABManager.billingSupportedEvent -= billingSupportedEvent;
-        GoogleIABManager.purchaseSucceededEvent -= PurchaseSuccessful1;
+        GoogleIABManager.purchaseSucceededEvent -= PurchaseSuccessful;
         GoogleIABManager.queryInventorySucceededEvent -= QueryInventorySuccess;
         GoogleIABManager.purchaseFailedEvent -= PurchaseFailed;
         GoogleIABManager.billingNotSupportedEvent -= PurchaseFailed;

@@ -8,9 +8,9 @@ public class GeneralGUI : MonoBehaviour{
 	private  string Facebook_Url;
 	private  string Twitter_Url;
 	private  string Privacy_Url;
-	private  string Support_Url;
+	private  string Support_Email;
 	private  string Game_Name;
-	private  string iTunes_Url;
+	private  string Store_Url;
 	private  string Publisher_Name;
 	public  Transform optionsMenu;
 	public  Transform inAppsMenu;
@@ -30,9 +30,9 @@ public class GeneralGUI : MonoBehaviour{
 		Facebook_Url = "https://www.facebook.com/ExampleStudio";
 		Twitter_Url = "https://twitter.com/examplestudio";
 		Privacy_Url = "http://www.examplestudio.example/privacy.html";
-		Support_Url = "support@examplestudio.example";
+		Support_Email = "support@examplestudio.example";
 		Game_Name = "Pirates Chest";
-		iTunes_Url = "market://details?id=com.examplestudio.pirateschest";
+		Store_Url = "market://details?id=com.examplestudio.pirateschest";
 		Publisher_Name = "Example Studio";
 	}
 	
@@ -56,8 +56,8 @@ public class GeneralGUI : MonoBehaviour{
 	
 	public virtual void CloseActiveInterface () {
 		if (activeInterface) {
-			TweenPosition toolTipTween = (TweenPosition)activeInterface.GetComponent(typeof(TweenPosition));
-			StartCoroutine(toolTipTween.Play(false));
+			TweenPosition windowTween = (TweenPosition)activeInterface.GetComponent(typeof(TweenPosition));
+			StartCoroutine(windowTween.Play(false));
 			StartCoroutine(FadeOut(activeInterface));
 			activeInterface = null;
 		}
@@ -65,15 +65,15 @@ public class GeneralGUI : MonoBehaviour{
 	
 	public virtual void ToggleInterface (GameObject go, bool fade) {
 		CloseActiveInterface();
-		TweenPosition toolTipTween = (TweenPosition)go.GetComponent(typeof(TweenPosition));
-		if (toolTipTween.hasPlayed) {
+		TweenPosition windowTween = (TweenPosition)go.GetComponent(typeof(TweenPosition));
+		if (windowTween.hasPlayed) {
 			activeInterface = null;
-			StartCoroutine(toolTipTween.Play(false));
+			StartCoroutine(windowTween.Play(false));
 			StartCoroutine(FadeOut(go.transform));
 		}
 		else {
 			activeInterface = go.transform;
-			StartCoroutine(toolTipTween.Play(true));
+			StartCoroutine(windowTween.Play(true));
 			if (fade)
 			StartCoroutine(FadeIn(go.transform, 0.8f));
 		}
@@ -357,11 +357,11 @@ public class GeneralGUI : MonoBehaviour{
 	
 	public virtual void RateTheGame () {
 		if (CheckForInternet())
-		Application.OpenURL(iTunes_Url);
+		Application.OpenURL(Store_Url);
 	}
 	
 	public virtual void ContactUs () {
-		string email = Support_Url;
+		string email = Support_Email;
 		string subject = MyEscapeURL("Support for "+Game_Name+SystemInfo.operatingSystem+" "+SystemInfo.deviceModel);
 		Application.OpenURL("mailto:"+email+"?subject="+subject);
 	}

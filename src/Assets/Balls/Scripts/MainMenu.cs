@@ -212,7 +212,7 @@ public class MainMenu : MonoBehaviour {
 				if (!interfaceVisible)
 				{
 					int i = default(int);
-					offPosition = Screen.height/64 - 0.6f;
+					onPosition = Screen.height/64 - 0.6f;
 					for (i = 0; i <= ((System.Array)barButtons).Length - 1; i++)
 					{
 						tk2dBaseSprite button  = barButtons[i];
@@ -220,21 +220,21 @@ public class MainMenu : MonoBehaviour {
 						button.transform.localPosition = new Vector3(button.transform.localPosition.x, Screen.height/64 - 0.3f, button.transform.localPosition.z);
 						iTween.MoveTo(((UnityEngine.GameObject)button.gameObject), iTween.Hash("position", new Vector3(button.transform.localPosition.x, Screen.height/64 - 0.7f, button.transform.localPosition.z), "time", totalTime, "islocal", true));
 					}
-					iTween.MoveTo(((UnityEngine.GameObject)((tk2dBaseSprite)barBG).gameObject), iTween.Hash("position", new Vector3(barBG.transform.localPosition.x, offPosition, barBG.transform.localPosition.z), "time", totalTime, "islocal", true, "onComplete", "TweenCompleteInterface", "onCompleteTarget", gameObject));
+					iTween.MoveTo(((UnityEngine.GameObject)((tk2dBaseSprite)barBG).gameObject), iTween.Hash("position", new Vector3(barBG.transform.localPosition.x, onPosition, barBG.transform.localPosition.z), "time", totalTime, "islocal", true, "onComplete", "TweenCompleteInterface", "onCompleteTarget", gameObject));
 					if (generalGUI.blackScreen.localPosition.y != -Screen.height/64 + 1) iTween.MoveTo(generalGUI.blackScreen.gameObject, iTween.Hash("position", new Vector3(generalGUI.blackScreen.localPosition.x, -Screen.height/64 + 1, generalGUI.blackScreen.localPosition.z), "time", totalTime, "islocal", true));
 					interfaceVisible = true;
 				}
 				else
 				{
 					int i = default(int);
-					onPosition = -Screen.height/64 + 0.3f;
+					offPosition = -Screen.height/64 + 0.3f;
 					for (i = 0; i <= ((System.Array)barButtons).Length - 1; i++)
 					{
 						tk2dBaseSprite button  = barButtons[i];
 						button.collider.enabled = false;
 						iTween.MoveTo(((UnityEngine.GameObject)button.gameObject), iTween.Hash("position", new Vector3(button.transform.localPosition.x, Screen.height/64 - 0.3f, button.transform.localPosition.z), "time", totalTime, "islocal", true));
 					}
-					iTween.MoveTo(((UnityEngine.GameObject)((tk2dBaseSprite)barBG).gameObject), iTween.Hash("position", new Vector3(barBG.transform.localPosition.x, onPosition, barBG.transform.localPosition.z), "time", totalTime, "islocal", true, "onComplete", "TweenCompleteInterface", "onCompleteTarget", gameObject));
+					iTween.MoveTo(((UnityEngine.GameObject)((tk2dBaseSprite)barBG).gameObject), iTween.Hash("position", new Vector3(barBG.transform.localPosition.x, offPosition, barBG.transform.localPosition.z), "time", totalTime, "islocal", true, "onComplete", "TweenCompleteInterface", "onCompleteTarget", gameObject));
 					yield return new WaitForSeconds(0.2f);
 					if (generalGUI.blackScreen.localPosition.y != -Screen.height/64 - barBG.dimensions.y/64 - 0.6f) iTween.MoveTo(generalGUI.blackScreen.gameObject, iTween.Hash("position", new Vector3(generalGUI.blackScreen.localPosition.x, -Screen.height/64 - barBG.dimensions.y/64 - 0.6f, generalGUI.blackScreen.localPosition.z), "time", totalTime, "islocal", true));
 					interfaceVisible = false;

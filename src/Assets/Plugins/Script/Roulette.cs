@@ -41,8 +41,8 @@ public class Roulette : MonoBehaviour {
                 float newAngle = 36 * i;
                 possibleAngles.Add(newAngle);
             }
-            int prizeIndex = Random.Range(0, possibleAngles.Count);
-            float rand = possibleAngles[prizeIndex];
+            int angleIndex = Random.Range(0, possibleAngles.Count);
+            float rand = possibleAngles[angleIndex];
             Debug.Log(rand);	
 		
 		    float targetAngle = rand + (360 * 3);

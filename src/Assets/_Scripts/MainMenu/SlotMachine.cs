@@ -67,9 +67,9 @@ public class SlotMachine : MonoBehaviour {
 			timeLeft = nextSpinTime.Subtract(DateTime.Now);
 			timeCounter.text = string.Format("{0:D2}:{1:D2}:{2:D2}", timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
 			
-			float timeLeftInPercent = 1 - ((timeLeft.Seconds + (timeLeft.Minutes * 60) + (timeLeft.Hours * 3600))/timeInterval);
+			float elapsedFraction = 1 - ((timeLeft.Seconds + (timeLeft.Minutes * 60) + (timeLeft.Hours * 3600))/timeInterval);
 			
-			progressBar.Value = timeLeftInPercent;
+			progressBar.Value = elapsedFraction;
 			lamp.GetComponent<tk2dSprite>().SetSprite("lamp_red");
 			int xpos = 187;
 			lamp.localPosition = lamp.localPosition = new Vector3(xpos, lamp.localPosition.y, lamp.localPosition.z);
@@ -78,7 +78,7 @@ public class SlotMachine : MonoBehaviour {
 			canSpin = true;
 			GameGUI.EnableButton(spinButton, true);
 			spinButton.GetComponent<tk2dSprite>().SetSprite("cover-button-spin");
-			StartCoroutine(ToggleSpinButtonFlash());
+			StartCoroutine(FlashSpinButton());
 			item.sendMessageTarget = this.gameObject;
 			item.SendMessageOnClickMethodName = "Spin";
 			timeCounter.text = "READY!";
@@ -88,7 +88,7 @@ public class SlotMachine : MonoBehaviour {
 		}
 	}
 	
-	 public virtual IEnumerator ToggleSpinButtonFlash () {
+	 public virtual IEnumerator FlashSpinButton () {
 		if(flashing){
 			yield break;
 		}

@@ -70,11 +70,11 @@ public class LevelPin : MonoBehaviour
 					}
 					continue;
 				}
-				var anObj = ((GameObject) GameObject.Instantiate(this.lightPrefab, Vector3.zero, Quaternion.identity));
-				anObj.transform.parent = this.transform;
-				anObj.transform.localPosition = new Vector3(-240 + i * 45, -32, -0.1f);
-				this.lights.Add(anObj.transform);
-				lightSprite = (tk2dSprite)anObj.GetComponent(typeof(tk2dSprite));
+				var lightObject = ((GameObject) GameObject.Instantiate(this.lightPrefab, Vector3.zero, Quaternion.identity));
+				lightObject.transform.parent = this.transform;
+				lightObject.transform.localPosition = new Vector3(-240 + i * 45, -32, -0.1f);
+				this.lights.Add(lightObject.transform);
+				lightSprite = (tk2dSprite)lightObject.GetComponent(typeof(tk2dSprite));
 				while (lightSprite.color.r < 0.8f)
 				{
 					var color = lightSprite.color;
