@@ -121,14 +121,12 @@ public class TakeItOrLeaveIt : MonoBehaviour
 	public virtual void ShutDownMinigame()
 	{
 		((Component)((GameGUI)gameManager.GetComponent(typeof(GameGUI))).background).gameObject.layer = 8;
-		int num = 10;
 		var position = (Vector3)((Component)((GameGUI)gameManager.GetComponent(typeof(GameGUI))).background).transform.position;
-		position.z = num;
+		position.z = 10;
 		((Component)((GameGUI)gameManager.GetComponent(typeof(GameGUI))).background).transform.position = position;
 		((Component)((GeneralGUI)gameManager.GetComponent(typeof(GeneralGUI))).blackScreen).gameObject.layer = 8;
-		int num2 = 10;
 		Vector3 position2 = ((GeneralGUI)gameManager.GetComponent(typeof(GeneralGUI))).blackScreen.position;
-		position2.z = num2;
+		position2.z = 10;
 		((GeneralGUI)gameManager.GetComponent(typeof(GeneralGUI))).blackScreen.position = position2;
 		if (chances > 0)
 		{
