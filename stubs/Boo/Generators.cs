@@ -1,4 +1,4 @@
-// Stand-in for the Boo.Lang runtime used by decompiled UnityScript generators.
+// Stand-in for the Boo.Lang runtime used by compiled UnityScript generators.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for Boo.Lang.Hash, the hashtable type used by decompiled UnityScript.
+// Stand-in for Boo.Lang.Hash, the hashtable type used by compiled UnityScript.
 namespace Boo.Lang
 {
     public class Hash : System.Collections.Hashtable

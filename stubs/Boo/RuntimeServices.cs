@@ -1,4 +1,4 @@
-// Stand-in for Boo.Lang.Runtime.RuntimeServices, the helpers decompiled UnityScript calls.
+// Stand-in for Boo.Lang.Runtime.RuntimeServices, the helpers compiled UnityScript calls.
 using System;
 
 namespace Boo.Lang.Runtime

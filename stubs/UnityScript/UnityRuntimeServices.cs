@@ -1,4 +1,4 @@
-// Stand-in for UnityScript.Lang.UnityRuntimeServices, the for-in helpers decompiled UnityScript calls.
+// Stand-in for UnityScript.Lang.UnityRuntimeServices, the for-in helpers compiled UnityScript calls.
 using System.Collections;
 
 namespace UnityScript.Lang
