@@ -42,16 +42,21 @@ namespace PlayerHost
 			var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) return true;
 			string Arg(int i) => i < words.Length ? words[i] : "";
-			float Seconds(int i) => float.Parse(Arg(i), CultureInfo.InvariantCulture);
+			bool Seconds(int i, out float seconds)
+			{
+				if (float.TryParse(Arg(i), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return true;
+				Say("usage: " + (words[0] == "hold" ? "hold PATH SECONDS" : "wait SECONDS"));
+				return false;
+			}
 			switch (words[0])
 			{
 				case "click": Press(Arg(1), 0); break;
-				case "hold": Press(Arg(1), Seconds(2)); break;
+				case "hold": if (Seconds(2, out var held)) Press(Arg(1), held); break;
 				case "key":
 					if (Enum.TryParse<KeyCode>(Arg(1), true, out var key)) { Input.Press(key); Engine.Step(); }
 					else Say("no such key: " + Arg(1));
 					break;
-				case "wait": Engine.Run(Seconds(1)); break;
+				case "wait": if (Seconds(1, out var waited)) Engine.Run(waited); break;
 				case "show": Show(); break;
 				case "gizmos":
 					Gizmos.Lines.Clear();

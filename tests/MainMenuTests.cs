@@ -26,6 +26,11 @@ public class MainMenuTests
 		Assert.Equal(new Vector3(-450, 0, 0), Play.Find("Logo").transform.localPosition);
 		Assert.Null(Play.Find("GameCenter"));
 		Assert.NotNull(Play.Find("MapParticles"));
+		var said = new System.Collections.Generic.List<string>();
+		Debug.Output = said.Add;
+		Play.Do("wait", "hold Options");	// no seconds: a usage line, not a crash
+		Debug.Output = null;
+		Assert.Equal(new[] { "usage: wait SECONDS", "usage: hold PATH SECONDS" }, said);
 		Play.NoExceptions();
 
 		Play.StartWith(new[] { "--screen", "1280x720" });
