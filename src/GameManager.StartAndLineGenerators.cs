@@ -604,6 +604,7 @@ public partial class GameManager : MonoBehaviour
 					case 1:
 						return false;
 					case 2:
+						spins++;
 						owner.gameGUI.statsCounter.text = "Spins: " + spins + "\nWins: " + wins + "\nRatio: " + (UnityBuiltins.parseFloat(wins) / UnityBuiltins.parseFloat(spins) * 100).ToString("n2") + "%\nBigWins: " + bigWins + " " + (UnityBuiltins.parseFloat(bigWins) / UnityBuiltins.parseFloat(spins) * 100).ToString("n2") + "%\nBonus: " + bonuses + " " + (UnityBuiltins.parseFloat(bonuses) / UnityBuiltins.parseFloat(spins) * 100).ToString("n2") + "%\nFree: " + freeSpins + " " + (UnityBuiltins.parseFloat(freeSpins) / UnityBuiltins.parseFloat(spins) * 100).ToString("n2") + "%";
 						spinReelEnumerator = UnityRuntimeServices.GetEnumerator(owner.reels);
 						while (spinReelEnumerator.MoveNext())
@@ -612,7 +613,6 @@ public partial class GameManager : MonoBehaviour
 							spinReel.RandomizeReel();
 							UnityRuntimeServices.Update(spinReelEnumerator, spinReel);
 						}
-						spins++;
 						break;
 					default:
 						wins = 0;
@@ -660,7 +660,7 @@ public partial class GameManager : MonoBehaviour
 							attempt = 0;
 							while (attempt < 10)
 							{
-								slotIndex = UnityEngine.Random.Range(0, reel.slots.Count - 1);
+								slotIndex = UnityEngine.Random.Range(0, reel.slots.Count);
 								UnityRuntimeServices.Update(reelEnumerator, reel);
 								if (!pickedSlots.Contains(reel.slots[slotIndex]))
 								{
@@ -714,8 +714,8 @@ public partial class GameManager : MonoBehaviour
 									owner.player.multiplier = (int)(owner.player.multiplier + multiplier.y);
 									UnityRuntimeServices.Update(multiplierEnumerator, multiplier);
 									bestResult.valid = true;
+									winningLines++;
 								}
-								winningLines++;
 								slotNames = null;
 								slotEnumerator = UnityRuntimeServices.GetEnumerator(payline.slots);
 								UnityRuntimeServices.Update(paylineEnumerator, payline);

@@ -100,6 +100,7 @@ public class LevelButton : MonoBehaviour
 
     public virtual IEnumerator CollectReward()
     {
+        ((tk2dUIItem)playButton.GetComponent(typeof(tk2dUIItem))).SendMessageOnClickMethodName = string.Empty;
         Transform particle = ((GameObject)Instantiate(mainMenu.unlockParticle, new Vector3(transform.position.x, -113, transform.position.z - 250), Quaternion.identity)).transform;
         StartCoroutine(mainMenu.AdjustGold(levelReward));
         StartCoroutine(((GeneralGUI)mainMenu.GetComponent(typeof(GeneralGUI))).ShowMessage("CONGRATULATIONS! YOU GOT YOUR REWARD!", "You've won " + levelReward + " coins.", true));

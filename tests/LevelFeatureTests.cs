@@ -101,10 +101,13 @@ public class LevelFeatureTests
 	{
 		EnterLevel1(3);
 		var clock = Stopwatch.StartNew();
-		Play.Do("click Simulate", "wait 201");
+		Play.Do("click Simulate");
+		Assert.StartsWith("Spins: 1\nWins: ", Play.Text("_GameGUI/Stats"));	// the ratios of the spins simulated so far
+		Assert.DoesNotContain("NaN", Play.Text("_GameGUI/Stats"));
+		Play.Do("wait 201");
 		Assert.InRange(clock.Elapsed.TotalSeconds, 0, 60);
 		var stats = Play.Text("_GameGUI/Stats").Split('\n');
-		Assert.Equal("Spins: 10000", stats[0]);
+		Assert.Equal("Spins: 10001", stats[0]);
 		Assert.InRange(int.Parse(stats[4].Split(' ')[1]), 50, 500);	// every simulated spin counts its bonus lines, not only the first
 		Play.NoExceptions();
 	}

@@ -29,6 +29,7 @@ public class LevelTests
 		Assert.Equal("1", Play.Text("TopBar/Level"));
 		Assert.Equal("25", Play.Text("BottomBar/TotalBet"));
 		Assert.Equal("PAYING FOR 5 LINES", Play.Text("BottomBar/Lines"));
+		Assert.StartsWith("Spins: 0\nWins: 0\nRatio: 0.00%\nBigs: 0 0.00%", Play.Text("_GameGUI/Stats"));
 		Assert.Contains(Play.Text("SplashText(Clone)"), gm.characterPopup.randomLines);
 		Play.NoExceptions();
 	}
@@ -109,6 +110,14 @@ public class LevelTests
 		int played = PlayerPrefs.GetInt("Games_Played");
 		Play.Do("wait 5");
 		Assert.Equal(played, PlayerPrefs.GetInt("Games_Played"));
+		Play.NoExceptions();
+
+		EnterLevel1(7, Rich, "float Player_Cash 5000");	// a tap while the reels still roll
+		Play.Do("hold SpinButton 0.6", "wait 1.2", "click SpinButton");
+		Assert.True(Game.spinning > 0);
+		Assert.False(Play.Find("SpinButton").collider.enabled);
+		Play.Do("wait 4");
+		Assert.True(Play.Find("SpinButton").collider.enabled);
 		Play.NoExceptions();
 
 		EnterLevel1(87, Rich, "float Player_Cash 5000");	// five of a kind on a line before the last in the first auto spin

@@ -19,7 +19,7 @@ public class MainMenuTests
 		Assert.True(PlayerPrefsX.GetBool("Music") && PlayerPrefsX.GetBool("Sound"));
 		Assert.Equal(new[] { 500f.ToString("n2"), "1", "x10" }, new[] { Play.Text("Cash"), Play.Text("TopInterface/Level"), Play.Text("Gems") });
 		Assert.Equal(0.5f, Play.Find("ExperienceBar").GetComponent<tk2dUIProgressBar>().Value);
-		Assert.StartsWith("Spins: 0\nWins: 0\n", Play.Text("Stats"));
+		Assert.Equal("Spins: 0\nWins: 0\nRatio: 0.00%\nBigs: 0 0.00%\nBonus: 0 0.00%\nFree: 0 0.00%\n", Play.Text("Stats"));
 		Assert.True(Play.Printed("audio: play menu_music"));
 		Assert.Equal(Play.Find("LevelPin1").transform.position.x + 45 - 264, Play.Find("YouAreHere").transform.position.x, 3);
 		Assert.True(MainMenu.tablet);
@@ -93,10 +93,10 @@ public class MainMenuTests
 	public void CollectCountsTheRewardUpAndTheButtonThenPlays()
 	{
 		Play.Start("int Player_Level 12");
-		Play.Do("click Level1/PlayButton(Clone)", "wait 0.5");
+		Play.Do("click Level1/PlayButton(Clone)", "wait 0.1", "click Level1/PlayButton(Clone)", "wait 0.4");
 		Assert.InRange(PlayerPrefs.GetFloat("Player_Cash"), 501, 1499);
 		Play.Do("wait 2.5");
-		Assert.Equal(1500, PlayerPrefs.GetFloat("Player_Cash"));
+		Assert.Equal((1500f, 1500f), (PlayerPrefs.GetFloat("Player_Cash"), PlayerPrefs.GetFloat("Player_AllTimeCash")));
 		Assert.Equal(1500f.ToString("n0"), Play.Text("Cash"));
 		Assert.Equal(("CONGRATULATIONS! YOU GOT YOUR REWARD!", "You've won 1000 coins."), (Play.Text("Message(Clone)/Title"), Play.Text("Message(Clone)/Text")));
 		Assert.True(Play.Printed("audio: message_win") && PlayerPrefsX.GetBool("CollectedLevel0"));
@@ -179,6 +179,8 @@ public class MainMenuTests
 		Play.Do("click TopBar", "wait 0.5");
 		Assert.Equal(-Screen.height / 64 + 0.3f, Y("Top Bar Background"), 3);
 		Assert.False(Play.Find("TopBar/Buttons/Options").collider.enabled);
+		Play.Do("click BottomBar", "wait 0.5", "click BottomBar", "click BottomBar", "wait 0.5");
+		Assert.Equal(1, Debug.Lines.Count(l => l.Contains("saiu agora")));
 		Play.Do("click TopBar", "wait 0.5", "click Options", "click ClearPrefs", "wait 0.1");
 		Assert.Equal(2, Debug.Lines.Count(l => l == "scene: loaded MainMenu"));
 		Assert.Equal(500, PlayerPrefs.GetFloat("Player_Cash"));

@@ -311,7 +311,7 @@ public partial class GameManager : MonoBehaviour
                     case 11:
                         return this.ResetScatterSlots();
                     case 12:
-                        return Yield(13, this.owner.StartCoroutine_Auto(this.owner.DrawLines()));
+                        return this.ShowFiveOfAKinds();
                     case 13:
                         return this.FinishAutoSpinResults();
                     case 14:
@@ -518,9 +518,19 @@ public partial class GameManager : MonoBehaviour
                     }
                     this.owner.StartCoroutine_Auto(this.owner.gameGUI.SplashText(this.owner.transform, this.winText, 1.5f, 1, new Vector3(0f, 0f, -6f), true));
                 }
-                if (this.payline.fiveOfAKind)
+                this.autoLineIndex = 0;
+                return this.ShowFiveOfAKinds();
+            }
+
+            private bool ShowFiveOfAKinds()
+            {
+                while (this.autoLineIndex < this.owner.bettingLines)
                 {
-                    return Yield(12, this.owner.StartCoroutine_Auto(this.owner.FiveOfAKind(this.payline)));
+                    this.payline = this.owner.paylines[this.autoLineIndex++];
+                    if (this.payline.fiveOfAKind)
+                    {
+                        return Yield(12, this.owner.StartCoroutine_Auto(this.owner.FiveOfAKind(this.payline)));
+                    }
                 }
                 return Yield(13, this.owner.StartCoroutine_Auto(this.owner.DrawLines()));
             }

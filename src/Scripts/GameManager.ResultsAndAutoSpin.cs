@@ -562,9 +562,9 @@ public partial class GameManager : MonoBehaviour
 		return PlayerPrefs.GetFloat("Player_" + label);
 	}
 	
-	public static int LoadPlayerString(string label)
+	public static string LoadPlayerString(string label)
 	{
-		return PlayerPrefs.GetInt("Player_" + label);
+		return PlayerPrefs.GetString("Player_" + label);
 	}
 	
 	public virtual void ClearPlayerInfo()
@@ -613,7 +613,7 @@ public partial class GameManager : MonoBehaviour
 		gameGUI.DisableButton(gameGUI.spinButton.gameObject);
 		if (spinning > 0)
 		{
-			while (spinning > 0 && showingResults)
+			while (spinning > 0 || showingResults)
 			{
 				yield return null;
 			}

@@ -35,7 +35,7 @@ public partial class GameManager : MonoBehaviour
 				}
 				if (waitForResults)
 				{
-					if (owner.spinning > 0 && owner.showingResults)
+					if (owner.spinning > 0 || owner.showingResults)
 					{
 						return YieldDefault(2);
 					}

@@ -185,7 +185,7 @@ public partial class GameManager : MonoBehaviour
 				var reelResults = new List<Slot> ();
 				for (int j = 0; j < linesAmount; j++) {
 					for (int k = 0; k < 10; k++) {
-						var randomIndex = UnityEngine.Random.Range (0, reel.slots.Count - 1);
+						var randomIndex = UnityEngine.Random.Range (0, reel.slots.Count);
 						if (!reelResults.Contains (reel.slots [randomIndex])) {
                             reelResults.Add(reel.slots[randomIndex]);
 							globalResults.Add (reel.slots [randomIndex]);
@@ -210,8 +210,8 @@ public partial class GameManager : MonoBehaviour
 							payline.finalResults [0].totalMultiplier = (int) multiplier.y;
 							player.multiplier += (int)multiplier.y;
 							validFinalResult.valid = true;
+							resultsCount++;
 						}
-                        resultsCount++;
 					}
 				}
                 if(payline.bonusCount >= 3) bonusCounter++;
@@ -222,7 +222,7 @@ public partial class GameManager : MonoBehaviour
 
 			currentReel = 0;
             yield return new WaitForSeconds(0.001f);
-            gameGUI.statsCounter.text = "Spins: " + i + "\nWins: " + winsCount + "\nRatio: " + (((float)winsCount/(float)i)*100).ToString("n2") + "%\nBigWins: " + bigWinsCount + " " + (((float)bigWinsCount/(float)i)*100).ToString("n2") + "%\nBonus: " + bonusCounter + " " + (((float)bonusCounter/(float)i)*100).ToString("n2") + "%\nFree: " + scatterCounter + " " + (((float)scatterCounter/(float)i)*100).ToString("n2") + "%";
+            gameGUI.statsCounter.text = "Spins: " + (i + 1) + "\nWins: " + winsCount + "\nRatio: " + (((float)winsCount/(float)(i + 1))*100).ToString("n2") + "%\nBigWins: " + bigWinsCount + " " + (((float)bigWinsCount/(float)(i + 1))*100).ToString("n2") + "%\nBonus: " + bonusCounter + " " + (((float)bonusCounter/(float)(i + 1))*100).ToString("n2") + "%\nFree: " + scatterCounter + " " + (((float)scatterCounter/(float)(i + 1))*100).ToString("n2") + "%";
             foreach (Reel reel in reels) {
                 reel.RandomizeReel();
             }

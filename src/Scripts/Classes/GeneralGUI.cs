@@ -219,6 +219,7 @@ public class GeneralGUI : MonoBehaviour{
 			color.a = sprite.color.a-0.1f;
 			sprite.color = color;
 			yield return new WaitForSeconds(0.01f);
+			if (activeInterface) yield break;
 		}
 		Vector3 position = blackScreen.position;
 		position.z = 10;

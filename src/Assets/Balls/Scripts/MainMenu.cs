@@ -134,7 +134,7 @@ public class MainMenu : MonoBehaviour {
 		gemsLabel.text = "x" + PlayerPrefs.GetInt("Player_Gems");
 		experienceBar.Value = PlayerPrefs.GetInt("Player_XP")/((float)(PlayerPrefs.GetInt("Player_XPToNextLevel")));
 		if (PlayerPrefs.GetInt("Player_Level") >= 50) experienceBar.Value = 1;
-		statsCounter.text = "Spins: " + PlayerPrefs.GetInt("Games_Played") + "\n" + "Wins: " + PlayerPrefs.GetInt("Games_Won") + "\n" + "Ratio: " + ((float)(PlayerPrefs.GetInt("Games_Won")) / ((float)(PlayerPrefs.GetInt("Games_Played"))) * 100).ToString("n2") + "%\n" + "Bigs: " + PlayerPrefs.GetInt("Player_BigWins") + " " + ((float)(PlayerPrefs.GetInt("Player_BigWins")) / ((float)(PlayerPrefs.GetInt("Games_Played"))) * 100).ToString("n2") + "%\n" + "Bonus: " + PlayerPrefs.GetInt("Player_BonusWins") + " " + ((float)(PlayerPrefs.GetInt("Player_BonusWins")) / ((float)(PlayerPrefs.GetInt("Games_Played"))) * 100).ToString("n2") + "%\n" + "Free: " + PlayerPrefs.GetInt("Player_ScatterWins") + " " + ((float)(PlayerPrefs.GetInt("Player_ScatterWins")) / ((float)(PlayerPrefs.GetInt("Games_Played"))) * 100).ToString("n2") + "%\n";
+		statsCounter.text = "Spins: " + PlayerPrefs.GetInt("Games_Played") + "\n" + "Wins: " + PlayerPrefs.GetInt("Games_Won") + "\n" + "Ratio: " + ((float)(PlayerPrefs.GetInt("Games_Won")) / ((float)(Mathf.Max(1, PlayerPrefs.GetInt("Games_Played")))) * 100).ToString("n2") + "%\n" + "Bigs: " + PlayerPrefs.GetInt("Player_BigWins") + " " + ((float)(PlayerPrefs.GetInt("Player_BigWins")) / ((float)(Mathf.Max(1, PlayerPrefs.GetInt("Games_Played")))) * 100).ToString("n2") + "%\n" + "Bonus: " + PlayerPrefs.GetInt("Player_BonusWins") + " " + ((float)(PlayerPrefs.GetInt("Player_BonusWins")) / ((float)(Mathf.Max(1, PlayerPrefs.GetInt("Games_Played")))) * 100).ToString("n2") + "%\n" + "Free: " + PlayerPrefs.GetInt("Player_ScatterWins") + " " + ((float)(PlayerPrefs.GetInt("Player_ScatterWins")) / ((float)(Mathf.Max(1, PlayerPrefs.GetInt("Games_Played")))) * 100).ToString("n2") + "%\n";
 	}
 	
 	public virtual IEnumerator AdjustGold(float amt)
@@ -194,6 +194,7 @@ public class MainMenu : MonoBehaviour {
 						iTween.MoveTo(((UnityEngine.GameObject)button.gameObject), iTween.Hash("position", new Vector3(button.transform.localPosition.x, -Screen.height/64 + 0.3f, button.transform.localPosition.z), "time", totalTime, "islocal", true));
 					}
 					iTween.MoveTo(((UnityEngine.GameObject)((tk2dBaseSprite)barBG).gameObject), iTween.Hash("position", new Vector3(barBG.transform.localPosition.x, offPosition, barBG.transform.localPosition.z), "time", totalTime, "islocal", true, "onComplete", "TweenCompleteInterface", "onCompleteTarget", gameObject));
+					interfaceTweening = true;
 					yield return new WaitForSeconds(0.2f);
 					if (generalGUI.blackScreen.localPosition.y != Screen.height/64 + barBG.dimensions.y/64 + 0.6f) iTween.MoveTo(generalGUI.blackScreen.gameObject, iTween.Hash("position", new Vector3(generalGUI.blackScreen.localPosition.x, Screen.height/64 + barBG.dimensions.y/64 + 0.6f, generalGUI.blackScreen.localPosition.z), "time", totalTime, "islocal", true));
 					interfaceVisible = false;
@@ -235,6 +236,7 @@ public class MainMenu : MonoBehaviour {
 						iTween.MoveTo(((UnityEngine.GameObject)button.gameObject), iTween.Hash("position", new Vector3(button.transform.localPosition.x, Screen.height/64 - 0.3f, button.transform.localPosition.z), "time", totalTime, "islocal", true));
 					}
 					iTween.MoveTo(((UnityEngine.GameObject)((tk2dBaseSprite)barBG).gameObject), iTween.Hash("position", new Vector3(barBG.transform.localPosition.x, offPosition, barBG.transform.localPosition.z), "time", totalTime, "islocal", true, "onComplete", "TweenCompleteInterface", "onCompleteTarget", gameObject));
+					interfaceTweening = true;
 					yield return new WaitForSeconds(0.2f);
 					if (generalGUI.blackScreen.localPosition.y != -Screen.height/64 - barBG.dimensions.y/64 - 0.6f) iTween.MoveTo(generalGUI.blackScreen.gameObject, iTween.Hash("position", new Vector3(generalGUI.blackScreen.localPosition.x, -Screen.height/64 - barBG.dimensions.y/64 - 0.6f, generalGUI.blackScreen.localPosition.z), "time", totalTime, "islocal", true));
 					interfaceVisible = false;
